@@ -1,0 +1,11 @@
+namespace Caltalix.Windows.UI.Support
+{
+    public enum PenStyles
+    {
+        PS_SOLID = 0,
+        PS_DASH = 1,
+        PS_DOT = 2,
+        PS_DASHDOT = 3,
+        PS_DASHDOTDOT = 4,
+    }
+}
