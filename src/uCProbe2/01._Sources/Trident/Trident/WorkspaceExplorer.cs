@@ -5,7 +5,6 @@ using System.Text;
 using Crownwood.DotNetMagic.Controls;
 using Caltalix.Windows.UI.Generic.Controls;
 using System.Windows.Forms;
-using Caltalix.Windows.UI.Support.Properties;
 using TD.SandDock;
 using System.Resources;
 using Caltalix.Windows.UCProbe.SharedData;
@@ -13,8 +12,8 @@ using System.Globalization;
 using nsoftware.IPWorksZip;
 using System.IO;
 using System.Reflection;
-using Caltalix.Windows.Properties;
-using Caltalix.Windows.Localization;
+using LabelEditEventArgs = Crownwood.DotNetMagic.Controls.LabelEditEventArgs;
+using LabelEditEventHandler = Crownwood.DotNetMagic.Controls.LabelEditEventHandler;
 
 namespace Caltalix.Windows.UI.Support
 {
@@ -643,8 +642,8 @@ namespace Caltalix.Windows.UI.Support
             {                
                 nodeType = GetNodeType(projects.SelectedNode);
                 workspaceExplorerInfo = projects.SelectedNode.Tag as WorkspaceExplorerInfo;
-                tsmnuDisable.Enabled = nodeType == DataNode.NodeType.Node;
-                tsmnuDisable.Text = workspaceExplorerInfo.ScreenEnable ? DisableSymbols : EnableSymbols;
+                disableToolStripMenuItem.Enabled = nodeType == DataNode.NodeType.Node;
+                disableToolStripMenuItem.Text = workspaceExplorerInfo.ScreenEnable ? DisableSymbols : EnableSymbols;
                 switch (nodeType)
                 {
                     case DataNode.NodeType.Root:
@@ -1532,6 +1531,7 @@ namespace Caltalix.Windows.UI.Support
             this.tsmnuRename});
             this.tsmnuDisable.Name = "cmnuWorkspaceNode";
             this.tsmnuDisable.Size = new System.Drawing.Size(125, 148);
+            this.tsmnuDisable.Opening += new System.ComponentModel.CancelEventHandler(this.cmnuWorkspaceExplorerNode_Opening);
             // 
             // newToolStripMenuItem
             // 

@@ -24,6 +24,8 @@ namespace Caltalix.Windows.UI
             this.mnuiSave = new Divelements.SandRibbon.MainMenuItem();
             this.mnuiSaveAs = new Divelements.SandRibbon.MainMenuItem();
             this.mnuiSimulation = new Divelements.SandRibbon.MainMenuItem();
+            this.mnuRecentWorkspaces = new TD.SandBar.MenuButtonItem();
+            this.mnuiAbout = new Divelements.SandRibbon.MainMenuItem();
             this.rbtAlignment = new Divelements.SandRibbon.RibbonTab();
             this.rbcAlignment = new Divelements.SandRibbon.RibbonChunk();
             this.buttonGroup1 = new Divelements.SandRibbon.ButtonGroup();
@@ -181,7 +183,9 @@ namespace Caltalix.Windows.UI
             this.mnuiOpen,
             this.mnuiSave,
             this.mnuiSaveAs,
-            this.mnuiSimulation});
+            this.mnuiSimulation,
+            this.mnuRecentWorkspaces,
+            this.mnuiAbout});
             this.applicationMenu1.OptionsButtonImage = ((System.Drawing.Image)(resources.GetObject("applicationMenu1.OptionsButtonImage")));
             this.applicationMenu1.PopupAnimation = Divelements.SandRibbon.PopupAnimation.System;
             this.applicationMenu1.ShowOptions += new System.EventHandler(this.applicationMenu1_ShowOptions);
@@ -216,6 +220,18 @@ namespace Caltalix.Windows.UI
             this.mnuiSimulation.BeginGroup = true;
             this.mnuiSimulation.Text = "Simulation";
             this.mnuiSimulation.Activate += new System.EventHandler(this.mnuLoadSimulation_Activate);
+            // 
+            // mnuRecentWorkspaces
+            // 
+            this.mnuRecentWorkspaces.BeginGroup = true;
+            this.mnuRecentWorkspaces.Text = "Recent Workspaces";
+            this.mnuRecentWorkspaces.BeforePopup += new TD.SandBar.MenuPopupEventHandler(this.mnuRecentWorkspaces_BeforePopup);
+            // 
+            // mnuiAbout
+            // 
+            this.mnuiAbout.BeginGroup = true;
+            this.mnuiAbout.Text = "About";
+            this.mnuiAbout.Activate += new System.EventHandler(this.aboutToolStripMenuItem_Click);
             // 
             // rbtAlignment
             // 
@@ -780,6 +796,9 @@ namespace Caltalix.Windows.UI
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "MainWindow";
             this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Toolbar_MouseDown);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainWindow_FormClosing);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.MainWindow_FormClosed);
+            this.Load += new System.EventHandler(this.MainWindow_Load);
             this.rbMainRibbon.ResumeLayout(false);
             this.ResumeLayout(false);
 
@@ -888,6 +907,8 @@ namespace Caltalix.Windows.UI
         private Divelements.SandRibbon.Button rbbSwitch5;
         private Divelements.SandRibbon.Button rbbSwitch6;
         private Divelements.SandRibbon.MainMenuItem mnuiSimulation;
+        private TD.SandBar.MenuButtonItem mnuRecentWorkspaces;
+        private Divelements.SandRibbon.MainMenuItem mnuiAbout;
         private Divelements.SandRibbon.Button rbbArtificialHorizon;
         private Divelements.SandRibbon.Button button1;
     }

@@ -13,6 +13,7 @@ using Klik.Windows.Forms.SizeLib.v3;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
 using TD.SandBar;
 using TD.SandDock;
+using Caltalix.Windows.UCProbe.SharedData;
 
 
 namespace Caltalix.Windows.UI
@@ -297,6 +298,7 @@ namespace Caltalix.Windows.UI
 
             imageListDrag.Imagelist = imgToolbarIcons;
 
+            CheckLicenseStatus();
             if (Caltalix.Windows.UI.Support.Registration.CloseApplication == false)
             {
 
@@ -849,6 +851,7 @@ namespace Caltalix.Windows.UI
 
             if (passWordMsgBoxResult == DialogResult.Yes)
             {
+                mnuiSave_Activate(sender, e);
             }
             else if (passWordMsgBoxResult == DialogResult.Cancel)                           // "Cancel" equals cancel the exit
             {
@@ -952,6 +955,26 @@ namespace Caltalix.Windows.UI
             SaveSettings();
 
         } // CloseForm
+        #endregion
+        #region - StopRunning -
+
+        private void StopRunning()
+        {
+            if (communicationTarget != null)
+            {
+                communicationTarget.Stop();
+                communicationTarget = null;                         // the update thread ends with the target
+            }
+            StopMdiWindows();
+            if (simulationProcess != null)
+            {
+                if (!simulationProcess.HasExited)
+                {
+                    simulationProcess.Kill();
+                }
+                simulationProcess = null;
+            }
+        } // StopRunning
         #endregion
         #region - Toolbar events -
 
@@ -1712,6 +1735,7 @@ namespace Caltalix.Windows.UI
         {
             symbolBrowser.SetState(true);                           // make it write-enabled
             workspaceExplorer.SetState(true);                       // make it write-enabled
+            propertiesEditor.SetState(true);
 
             symbolBrowser.Collapsed     = false;
             workspaceExplorer.Collapsed = false;

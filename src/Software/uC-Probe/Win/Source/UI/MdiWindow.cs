@@ -141,6 +141,7 @@ namespace Caltalix.Windows.UI.Support
 				Control newComponent = CreateComponent(serializableComponent);
 				AddNewComponent(newComponent, newComponent.Location);
 			}
+            VerifySymbolFilepaths();
 		}
 
 
@@ -1810,6 +1811,7 @@ namespace Caltalix.Windows.UI.Support
         #region advance trial demo
         public void ResetDemoControlCount()
         {
+            demoSymbolCount = 0;
         }
         #endregion
 

@@ -1,0 +1,185 @@
+using System;
+using System.Collections.Generic;
+
+namespace Caltalix.Windows.UCProbe.SharedData
+{
+    /// <summary>
+    /// The read of one symbol from the target and the value it gave.
+    /// </summary>
+    public class SymbolCommand
+    {
+        public SymbolCommand(ComponentSymbol symbol)
+        {
+            Symbol = symbol;
+        }
+
+        public ComponentSymbol Symbol { get; private set; }
+
+        // Flagged to leave the cache at the next RemoveFlaggedCommands
+        public bool Remove { get; set; }
+
+        // Whether a running component shows the symbol (it is then read in the fast queue)
+        public bool Active { get; set; }
+
+        public bool Valid { get; private set; }
+        public ulong Value { get; private set; }
+
+        public void SetValue(ulong value)
+        {
+            Value = value;
+            Valid = true;
+        }
+    }
+
+    /// <summary>
+    /// The symbols to read from the target, in one command set per data screen.
+    /// </summary>
+    public class CommandCache
+    {
+        private static readonly CommandCache instance = new CommandCache();
+
+        private readonly Dictionary<string, CommandSet> commandSets = new Dictionary<string, CommandSet>();
+
+        public static CommandCache Instance { get { return instance; } }
+
+        public void AddCommands(List<ComponentSymbol> symbols, string dataScreenKey)
+        {
+            lock (commandSets)
+            {
+                CommandSet commandSet = GetCommandSet(dataScreenKey);
+                foreach (ComponentSymbol symbol in symbols)
+                {
+                    if (symbol.SymbolCommand == null || symbol.SymbolCommand.Remove)
+                    {
+                        symbol.SymbolCommand = new SymbolCommand(symbol);
+                    }
+                    if (!commandSet.Commands.Contains(symbol.SymbolCommand))
+                    {
+                        commandSet.Commands.Add(symbol.SymbolCommand);
+                    }
+                    symbol.AddToCommandCache = false;
+                }
+            }
+        }
+
+        public void RemoveCommandSet(string dataScreenKey)
+        {
+            lock (commandSets)
+            {
+                commandSets.Remove(dataScreenKey);
+            }
+        }
+
+        public void ClearCommands()
+        {
+            lock (commandSets)
+            {
+                commandSets.Clear();
+            }
+        }
+
+        // The Workspace Explorer's Enable/Disable of a data screen
+        public void EnableCommandSet(string dataScreenKey, bool enable)
+        {
+            lock (commandSets)
+            {
+                GetCommandSet(dataScreenKey).Enabled = enable;
+            }
+        }
+
+        // A running data screen's Enable/Disable Symbols
+        public void EnableDataScreen(string dataScreenKey, bool enable)
+        {
+            lock (commandSets)
+            {
+                GetCommandSet(dataScreenKey).ScreenEnabled = enable;
+            }
+        }
+
+        public void SetCommandSetOrder(string dataScreenKey, int order)
+        {
+            lock (commandSets)
+            {
+                GetCommandSet(dataScreenKey).Order = order;
+            }
+        }
+
+        public void RemoveCommandsInFastQueue(string dataScreenKey)
+        {
+            lock (commandSets)
+            {
+                foreach (SymbolCommand command in GetCommandSet(dataScreenKey).Commands)
+                {
+                    command.Active = false;
+                }
+            }
+        }
+
+        public void RemoveFlaggedCommands()
+        {
+            lock (commandSets)
+            {
+                foreach (CommandSet commandSet in commandSets.Values)
+                {
+                    commandSet.Commands.RemoveAll(delegate(SymbolCommand command) { return command.Remove; });
+                }
+            }
+        }
+
+        // The commands read continuously: the symbols that running components show.
+        public List<SymbolCommand> GetFastQueue()
+        {
+            return GetQueue(true);
+        }
+
+        // The commands read every SlowQueueUpdateRate seconds: the other symbols of the enabled screens.
+        public List<SymbolCommand> GetSlowQueue()
+        {
+            return GetQueue(false);
+        }
+
+        private List<SymbolCommand> GetQueue(bool active)
+        {
+            List<SymbolCommand> queue = new List<SymbolCommand>();
+            lock (commandSets)
+            {
+                List<CommandSet> sets = new List<CommandSet>(commandSets.Values);
+                sets.Sort(delegate(CommandSet a, CommandSet b) { return a.Order.CompareTo(b.Order); });
+                foreach (CommandSet commandSet in sets)
+                {
+                    if (commandSet.Enabled && commandSet.ScreenEnabled)
+                    {
+                        queue.AddRange(commandSet.Commands.FindAll(delegate(SymbolCommand command) { return command.Active == active; }));
+                    }
+                }
+            }
+            return queue;
+        }
+
+        private CommandSet GetCommandSet(string dataScreenKey)
+        {
+            CommandSet commandSet;
+            if (!commandSets.TryGetValue(dataScreenKey, out commandSet))
+            {
+                commandSet = new CommandSet();
+                commandSets[dataScreenKey] = commandSet;
+            }
+            return commandSet;
+        }
+
+        private class CommandSet
+        {
+            public CommandSet()
+            {
+                Commands = new List<SymbolCommand>();
+                Enabled = true;
+                ScreenEnabled = true;
+            }
+
+            public List<SymbolCommand> Commands { get; private set; }
+            public bool Enabled { get; set; }
+            public bool ScreenEnabled { get; set; }
+            public int Order { get; set; }
+        }
+    }
+}

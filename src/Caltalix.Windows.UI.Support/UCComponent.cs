@@ -1,0 +1,295 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Caltalix.Windows.UCProbe.SharedData;
+
+namespace Caltalix.Windows.UI.Support
+{
+    /// <summary>
+    /// What the workbook, the instruments and the graphs share: placing and selecting them on a data
+    /// screen, their symbols, and their properties in the Properties window (category "Component").
+    /// </summary>
+    public abstract class UCComponent : UserControl, IComponent, IDesignable, IRunnable, IMousable, IKeyboardable
+    {
+        public const string PropertyCategory = "Component";
+        protected const int Border = 4;
+        private const int MarkSize = 5;
+
+        private readonly ComponentData data;
+        private readonly VisualData visualData;
+        private readonly MdiWindow dataScreen;
+        private bool showSizeMarks;
+        private string caption = string.Empty;
+        private MouseEventHandler mouseDown;
+        private MouseEventHandler mouseUp;
+        private KeyEventHandler keyUp;
+
+        protected UCComponent(int componentId, string templateFilename, MdiWindow dataScreen)
+        {
+            ComponentId = componentId;
+            TemplateFilename = templateFilename;
+            this.dataScreen = dataScreen;
+            data = new ComponentData(this);
+            visualData = new VisualData(this);
+            Tag = data;
+            DoubleBuffered = true;
+            Padding = new Padding(Border);
+            BackColor = Color.White;
+        }
+
+        [Browsable(false)]
+        public int ComponentId { get; private set; }
+
+        [Browsable(false)]
+        public string TemplateFilename { get; private set; }
+
+        [Browsable(false)]
+        public MdiWindow DataScreen { get { return dataScreen; } }
+
+        [Browsable(false)]
+        public ComponentData Data { get { return data; } }
+
+        [Browsable(false)]
+        public VisualData VisualData { get { return visualData; } }
+
+        [Browsable(false)]
+        public bool RuntimeUpdate { get; set; }
+
+        [Browsable(false)]
+        public bool ShowSizeMarks
+        {
+            get { return showSizeMarks; }
+            set
+            {
+                showSizeMarks = value;
+                Invalidate();
+            }
+        }
+
+        [Category(PropertyCategory), Description("The text that the component shows.")]
+        public virtual string Caption
+        {
+            get { return caption; }
+            set
+            {
+                caption = value ?? string.Empty;
+                Invalidate(true);
+            }
+        }
+
+        [Category(PropertyCategory), Description("The symbols that the component shows.")]
+        public string Symbols
+        {
+            get { return string.Join(", ", data.InternalData.Symbols.ConvertAll(delegate(ComponentSymbol s) { return s.Name; }).ToArray()); }
+        }
+
+        // The folder of the instrument templates, beside the executable
+        protected static string TemplatesFolder
+        {
+            get { return Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), "Templates"); }
+        }
+
+        // Takes the location, size, caption and symbols of a saved (or copied) component.
+        protected void Restore(SerializableComponent serializableComponent)
+        {
+            Location = serializableComponent.Location;
+            Size = serializableComponent.Size;
+            Caption = serializableComponent.Caption;
+            data.InternalData.Symbols = serializableComponent.Symbols.ConvertAll(delegate(ComponentSymbol s) { return s.Copy(data.Identifier); });
+            data.NeedsSymbolRelinking = true;
+        }
+
+        // Saves what the component's own properties hold.
+        public virtual void SaveProperties(SerializableComponent serializableComponent)
+        {
+            serializableComponent.Caption = caption;
+        }
+
+        // Passes the mouse and keys of a child control on as the component's own.
+        protected void HookChild(Control child)
+        {
+            child.MouseDown += delegate(object sender, MouseEventArgs e) { OnMouseDown(Translate(child, e)); };
+            child.MouseUp += delegate(object sender, MouseEventArgs e) { OnMouseUp(Translate(child, e)); };
+            child.KeyUp += delegate(object sender, KeyEventArgs e) { OnKeyUp(e); };
+        }
+
+        private static MouseEventArgs Translate(Control child, MouseEventArgs e)
+        {
+            return new MouseEventArgs(e.Button, e.Clicks, e.X + child.Left, e.Y + child.Top, e.Delta);
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            if (e.Button == MouseButtons.Left)
+            {
+                data.ClearLastFocusedComponentSymbols();
+            }
+            if (mouseDown != null)
+            {
+                mouseDown(this, e);
+            }
+            if (e.Button == MouseButtons.Left)
+            {
+                data.CheckSymbolsInBrowser(true);
+            }
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            if (mouseUp != null)
+            {
+                mouseUp(this, e);
+            }
+        }
+
+        protected override void OnKeyUp(KeyEventArgs e)
+        {
+            base.OnKeyUp(e);
+            if (keyUp != null)
+            {
+                keyUp(this, e);
+            }
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (showSizeMarks)
+            {
+                using (Pen pen = new Pen(Color.Black))
+                {
+                    pen.DashStyle = DashStyle.Dot;
+                    e.Graphics.DrawRectangle(pen, 1, 1, Width - 3, Height - 3);
+                }
+                foreach (int x in new int[] { 0, (Width - MarkSize) / 2, Width - MarkSize })
+                {
+                    foreach (int y in new int[] { 0, (Height - MarkSize) / 2, Height - MarkSize })
+                    {
+                        e.Graphics.FillRectangle(Brushes.Black, x, y, MarkSize, MarkSize);
+                    }
+                }
+            }
+        }
+
+        #region IComponent
+
+        public void RelinkSymbols()
+        {
+            data.RelinkSymbols();
+        }
+
+        public void AddSymbols(List<BrowserSymbol> symbols)
+        {
+            data.AddSymbols(symbols);
+            OnSymbolsChanged();
+        }
+
+        public void RemoveSymbols(List<BrowserSymbol> symbols)
+        {
+            data.RemoveSymbols(symbols);
+            OnSymbolsChanged();
+        }
+
+        public void CheckSymbols(bool check)
+        {
+            data.CheckSymbolsInBrowser(check);
+        }
+
+        // A copy of the component, with copies of its symbols unless shallow.
+        public Control Copy(bool shallowCopy)
+        {
+            visualData.NormalizeCoordinates(Point.Empty);
+            SerializableComponent serializableComponent = data.GetSerializableComponent(visualData);
+            if (shallowCopy)
+            {
+                serializableComponent.Symbols.Clear();
+            }
+            return (Control)Activator.CreateInstance(GetType(), new object[] { serializableComponent, dataScreen });
+        }
+
+        #endregion
+
+        #region IDesignable
+
+        public void SetFocus()
+        {
+            ShowSizeMarks = true;
+            Focus();
+        }
+
+        public void Delete(int selectedCount)
+        {
+            data.RemoveFromDataScreen();
+            if (Parent != null)
+            {
+                Parent.Controls.Remove(this);
+            }
+            Dispose();
+        }
+
+        public virtual int GetNumAcceptedSymbols()
+        {
+            return int.MaxValue;
+        }
+
+        public void AfterDrop()
+        {
+            Focus();
+        }
+
+        public bool CanDrag(Point point)
+        {
+            return ClientRectangle.Contains(point);
+        }
+
+        #endregion
+
+        #region IRunnable
+
+        public void StartUpdate()
+        {
+            data.SetSymbolsActive(true);
+        }
+
+        public void StopUpdate()
+        {
+            data.SetSymbolsActive(false);
+        }
+
+        public abstract void UpdateData();
+
+        #endregion
+
+        #region IMousable, IKeyboardable
+
+        public void OnMouseDown(MouseEventHandler handler)
+        {
+            mouseDown = handler;
+        }
+
+        public void OnMouseUp(MouseEventHandler handler)
+        {
+            mouseUp = handler;
+        }
+
+        public void OnKeyUpHandler(KeyEventHandler handler)
+        {
+            keyUp = handler;
+        }
+
+        #endregion
+
+        // Called when symbols were attached or detached.
+        protected virtual void OnSymbolsChanged()
+        {
+            Invalidate(true);
+        }
+    }
+}

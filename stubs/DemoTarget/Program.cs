@@ -1,0 +1,156 @@
+// Stand-in for the embedded target (a device running uC/OS with uC/Probe's target code).
+// It holds a memory image whose 32-bit words change over time (each word, once read, rises and
+// falls between 0 and 100 at its own pace) and answers read requests: 'R', address (8 bytes),
+// length (2 bytes) -> 'A', address, length, the bytes; 'I' -> 'I', vendor id, product id, name.
+// On UDP port 9930 (--port N for another) and, with --serial DEVICE [--baud RATE], on that serial port.
+// --big-endian stores the words most significant byte first.
+using System;
+using System.Collections.Generic;
+using System.IO.Ports;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+
+namespace DemoTarget
+{
+    public static class Program
+    {
+        private const ushort VendorId = 0xFFFE;
+        private const ushort ProductId = 0x0001;
+        private const string DeviceName = "uC/Probe demo target";
+        private const int HeaderLength = 11;
+
+        private static readonly Dictionary<ulong, uint> memory = new Dictionary<ulong, uint>();
+        private static readonly DateTime start = DateTime.Now;
+        private static bool bigEndian;
+
+        public static void Main(string[] args)
+        {
+            int port = 9930;
+            string serialDevice = null;
+            int baudRate = 115200;
+            for (int ii = 0; ii < args.Length; ii++)
+            {
+                switch (args[ii])
+                {
+                    case "--port": port = int.Parse(args[++ii]); break;
+                    case "--serial": serialDevice = args[++ii]; break;
+                    case "--baud": baudRate = int.Parse(args[++ii]); break;
+                    case "--big-endian": bigEndian = true; break;
+                }
+            }
+            if (serialDevice != null)
+            {
+                Thread serial = new Thread(delegate() { ServeSerial(serialDevice, baudRate); });
+                serial.IsBackground = true;
+                serial.Start();
+            }
+            Thread udp = new Thread(delegate() { ServeUdp(port); });
+            udp.IsBackground = true;
+            udp.Start();
+            Console.WriteLine("Demo target: UDP port " + port + (serialDevice != null ? ", serial port " + serialDevice : ""));
+            while (true)
+            {
+                Thread.Sleep(50);
+                lock (memory)
+                {
+                    foreach (ulong address in new List<ulong>(memory.Keys))
+                    {
+                        memory[address] = Wave(address);
+                    }
+                }
+            }
+        }
+
+        // The value of the word at that address now
+        private static uint Wave(ulong address)
+        {
+            ulong hash = (address >> 2) * 2654435761UL;
+            double period = 2 + hash % 9;
+            double phase = (hash >> 8) % 360 * Math.PI / 180;
+            return (uint)Math.Round(50 + 50 * Math.Sin(2 * Math.PI * (DateTime.Now - start).TotalSeconds / period + phase));
+        }
+
+        private static byte[] ReadMemory(ulong address, int length)
+        {
+            byte[] data = new byte[length];
+            lock (memory)
+            {
+                for (int ii = 0; ii < length; ii++)
+                {
+                    ulong byteAddress = address + (ulong)ii;
+                    ulong word = byteAddress & ~3UL;
+                    uint value;
+                    if (!memory.TryGetValue(word, out value))
+                    {
+                        value = memory[word] = Wave(word);
+                    }
+                    int shift = 8 * (bigEndian ? 3 - (int)(byteAddress - word) : (int)(byteAddress - word));
+                    data[ii] = (byte)(value >> shift);
+                }
+            }
+            return data;
+        }
+
+        private static byte[] Answer(byte[] request)
+        {
+            if (request.Length == HeaderLength && request[0] == 'R')
+            {
+                ulong address = BitConverter.ToUInt64(request, 1);
+                int length = BitConverter.ToUInt16(request, 9);
+                byte[] answer = new byte[HeaderLength + length];
+                request.CopyTo(answer, 0);
+                answer[0] = (byte)'A';
+                ReadMemory(address, length).CopyTo(answer, HeaderLength);
+                return answer;
+            }
+            if (request.Length == 1 && request[0] == 'I')
+            {
+                List<byte> answer = new List<byte>();
+                answer.Add((byte)'I');
+                answer.AddRange(BitConverter.GetBytes(VendorId));
+                answer.AddRange(BitConverter.GetBytes(ProductId));
+                answer.AddRange(Encoding.UTF8.GetBytes(DeviceName));
+                return answer.ToArray();
+            }
+            return null;
+        }
+
+        private static void ServeUdp(int port)
+        {
+            UdpClient server = new UdpClient(new IPEndPoint(IPAddress.Loopback, port));
+            while (true)
+            {
+                IPEndPoint client = null;
+                byte[] request = server.Receive(ref client);
+                byte[] answer = Answer(request);
+                if (answer != null)
+                {
+                    server.Send(answer, answer.Length, client);
+                }
+            }
+        }
+
+        private static void ServeSerial(string device, int baudRate)
+        {
+            SerialPort port = new SerialPort(device, baudRate, Parity.None, 8, StopBits.One);
+            port.Open();
+            while (true)
+            {
+                byte[] request = new byte[HeaderLength];
+                request[0] = (byte)port.ReadByte();
+                int length = request[0] == 'R' ? HeaderLength : 1;
+                for (int count = 1; count < length; )
+                {
+                    count += port.Read(request, count, length - count);
+                }
+                byte[] answer = Answer(length == HeaderLength ? request : new byte[] { request[0] });
+                if (answer != null)
+                {
+                    port.Write(answer, 0, answer.Length);
+                }
+            }
+        }
+    }
+}
