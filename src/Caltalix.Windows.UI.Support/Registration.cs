@@ -112,8 +112,11 @@ namespace Caltalix.Windows.UI.Support
 
         public void CloseRegistration()
         {
-            Close();
-            Dispose();
+            if (!IsDisposed)
+            {
+                Close();
+                Dispose();
+            }
         }
 
         private void btnRegister_Click(object sender, EventArgs e)

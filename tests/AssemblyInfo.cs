@@ -1,0 +1,2 @@
+// WinForms state is process-wide (MainWindow.SelfReference, Settings.Instance, CommandCache.Instance).
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
