@@ -14,6 +14,7 @@ namespace Caltalix.Windows.UI.Support
         private const string WindowTitle = "Properties";
 
         private readonly PropertyGrid propertyGrid = new PropertyGrid();
+        private IComponent selectedComponent;
 
         public ComponentPropertiesEditor()
         {
@@ -22,28 +23,28 @@ namespace Caltalix.Windows.UI.Support
             AllowClose = false;
             propertyGrid.Dock = DockStyle.Fill;
             propertyGrid.ToolbarVisible = false;
-            propertyGrid.BrowsableAttributes = new AttributeCollection(new CategoryAttribute(UCComponent.PropertyCategory));
             Controls.Add(propertyGrid);
         }
 
         public ResourceManager LocalRes { get; set; }
         public Workspace DataWorkspace { get; set; }
 
-        public object SelectedComponent
+        public IComponent SelectedComponent
         {
-            get { return propertyGrid.SelectedObject; }
+            get { return selectedComponent; }
         }
 
         public void LoadProperty(IComponent component)
         {
-            propertyGrid.SelectedObject = component;
+            selectedComponent = component;
+            propertyGrid.SelectedObject = component == null ? null : new ComponentProperties(component);
         }
 
         public void DeletePropertyEditor(IComponent component)
         {
-            if (propertyGrid.SelectedObject == component)
+            if (selectedComponent == component)
             {
-                propertyGrid.SelectedObject = null;
+                LoadProperty(null);
             }
         }
 
@@ -59,8 +60,34 @@ namespace Caltalix.Windows.UI.Support
             {
                 Guid = new Guid(layout.PropertyEditorGuid);
             }
-            propertyGrid.SelectedObject = null;
+            LoadProperty(null);
             Manager = manager;
+        }
+
+        // The component's own settings: its properties of the category "Component"
+        private class ComponentProperties : CustomTypeDescriptor
+        {
+            private readonly object component;
+
+            public ComponentProperties(object component) : base(TypeDescriptor.GetProvider(component).GetTypeDescriptor(component))
+            {
+                this.component = component;
+            }
+
+            public override PropertyDescriptorCollection GetProperties()
+            {
+                return GetProperties(null);
+            }
+
+            public override PropertyDescriptorCollection GetProperties(Attribute[] attributes)
+            {
+                return TypeDescriptor.GetProperties(component, new Attribute[] { new CategoryAttribute(UCComponent.PropertyCategory) });
+            }
+
+            public override object GetPropertyOwner(PropertyDescriptor pd)
+            {
+                return component;
+            }
         }
     }
 }

@@ -28,6 +28,7 @@ namespace Caltalix.Windows.UI.Support
         private MouseEventHandler mouseDown;
         private MouseEventHandler mouseUp;
         private KeyEventHandler keyUp;
+        private bool pressed;
 
         protected UCComponent(int componentId, string templateFilename, MdiWindow dataScreen)
         {
@@ -125,6 +126,7 @@ namespace Caltalix.Windows.UI.Support
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
+            pressed = e.Button == MouseButtons.Left;
             base.OnMouseDown(e);
             if (e.Button == MouseButtons.Left)
             {
@@ -142,6 +144,7 @@ namespace Caltalix.Windows.UI.Support
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
+            pressed = false;
             base.OnMouseUp(e);
             if (mouseUp != null)
             {
@@ -156,6 +159,13 @@ namespace Caltalix.Windows.UI.Support
             {
                 keyUp(this, e);
             }
+        }
+
+        // The pressed component keeps the mouse until the button is released, so it stays shown while it is
+        // dragged (under X a hidden window loses the pointer and would never see the release).
+        protected override void SetVisibleCore(bool value)
+        {
+            base.SetVisibleCore(value || pressed);
         }
 
         protected override void OnPaint(PaintEventArgs e)
