@@ -37,7 +37,7 @@ namespace Caltalix.Windows.UI.Support
         public void LoadProperty(IComponent component)
         {
             selectedComponent = component;
-            propertyGrid.SelectedObject = component == null ? null : new ComponentProperties(component);
+            propertyGrid.SelectedObject = component == null ? null : ComponentSettings.Create((UCComponent)component);
         }
 
         public void DeletePropertyEditor(IComponent component)
@@ -63,31 +63,69 @@ namespace Caltalix.Windows.UI.Support
             LoadProperty(null);
             Manager = manager;
         }
+    }
 
-        // The component's own settings: its properties of the category "Component"
-        private class ComponentProperties : CustomTypeDescriptor
+    /// <summary>
+    /// A component's own settings, as the Properties window shows and edits them.
+    /// </summary>
+    public class ComponentSettings
+    {
+        private const string CategoryName = "Component";
+
+        private readonly UCComponent component;
+
+        protected ComponentSettings(UCComponent component)
         {
-            private readonly object component;
+            this.component = component;
+        }
 
-            public ComponentProperties(object component) : base(TypeDescriptor.GetProvider(component).GetTypeDescriptor(component))
+        public static ComponentSettings Create(UCComponent component)
+        {
+            return component is IScale ? new ScaleSettings(component) : new ComponentSettings(component);
+        }
+
+        [Category(CategoryName), Description("The text that the component shows.")]
+        public string Caption
+        {
+            get { return component.Caption; }
+            set { component.Caption = value; }
+        }
+
+        [Category(CategoryName), Description("The symbols that the component shows.")]
+        public string Symbols
+        {
+            get { return component.Symbols; }
+        }
+
+        private class ScaleSettings : ComponentSettings
+        {
+            private readonly IScale scale;
+
+            public ScaleSettings(UCComponent component) : base(component)
             {
-                this.component = component;
+                scale = (IScale)component;
             }
 
-            public override PropertyDescriptorCollection GetProperties()
+            [Category(CategoryName), Description("The value at the start of the scale.")]
+            public double Minimum
             {
-                return GetProperties(null);
+                get { return scale.Minimum; }
+                set { scale.Minimum = value; }
             }
 
-            public override PropertyDescriptorCollection GetProperties(Attribute[] attributes)
+            [Category(CategoryName), Description("The value at the end of the scale.")]
+            public double Maximum
             {
-                return TypeDescriptor.GetProperties(component, new Attribute[] { new CategoryAttribute(UCComponent.PropertyCategory) });
-            }
-
-            public override object GetPropertyOwner(PropertyDescriptor pd)
-            {
-                return component;
+                get { return scale.Maximum; }
+                set { scale.Maximum = value; }
             }
         }
+    }
+
+    // A component with a scale between a minimum and a maximum
+    public interface IScale
+    {
+        double Minimum { get; set; }
+        double Maximum { get; set; }
     }
 }

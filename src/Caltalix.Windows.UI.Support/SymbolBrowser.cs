@@ -19,7 +19,8 @@ namespace Caltalix.Windows.UI.Support
         private const string FilterName = "Name mask";
 
         private readonly ToolStrip toolStrip = new ToolStrip();
-        private readonly ToolStripTextBox tbFilter = new ToolStripTextBox();
+        private readonly TextBox tbFilter = new TextBox();
+        private readonly Panel pnlFilter = new Panel();
         private readonly TreeView symbolTree = new TreeView();
         private readonly OpenFileDialog ofdSymbolFile = new OpenFileDialog();
         private List<Filter> filters = new List<Filter>();
@@ -36,17 +37,26 @@ namespace Caltalix.Windows.UI.Support
             ofdSymbolFile.Filter = "ELF files (*.elf;*.out;*.axf)|*.elf;*.out;*.axf|All files|*.*";
             toolStrip.Items.Add(new ToolStripButton("Open", null, delegate { OpenSymbolFile(); }));
             toolStrip.Items.Add(new ToolStripButton("Remove", null, delegate { RemoveSelectedFile(); }));
-            toolStrip.Items.Add(new ToolStripSeparator());
-            toolStrip.Items.Add(new ToolStripLabel("Filter:"));
-            tbFilter.ToolTipText = "Show the symbols whose names match (* and ? as wildcards)";
+            // The name mask: symbols whose names match are shown (* and ? as wildcards)
+            Label lblFilter = new Label();
+            lblFilter.Text = "Filter:";
+            lblFilter.AutoSize = true;
+            lblFilter.Dock = DockStyle.Left;
+            Button btnApply = new Button();
+            btnApply.Text = "Apply";
+            btnApply.Dock = DockStyle.Right;
+            btnApply.Click += delegate { ApplyFilter(tbFilter.Text); };
+            tbFilter.Dock = DockStyle.Fill;
             tbFilter.KeyUp += delegate(object sender, KeyEventArgs e) { if (e.KeyCode == Keys.Enter) ApplyFilter(tbFilter.Text); };
-            toolStrip.Items.Add(tbFilter);
-            toolStrip.Items.Add(new ToolStripButton("Apply", null, delegate { ApplyFilter(tbFilter.Text); }));
+            pnlFilter.Dock = DockStyle.Top;
+            pnlFilter.Height = tbFilter.PreferredHeight + 2;
+            pnlFilter.Controls.AddRange(new Control[] { tbFilter, btnApply, lblFilter });
             symbolTree.Dock = DockStyle.Fill;
             symbolTree.CheckBoxes = true;
             symbolTree.HideSelection = false;
             symbolTree.AfterCheck += symbolTree_AfterCheck;
             Controls.Add(symbolTree);
+            Controls.Add(pnlFilter);
             Controls.Add(toolStrip);
         }
 
@@ -71,6 +81,7 @@ namespace Caltalix.Windows.UI.Support
         public void SetState(bool enabled)
         {
             toolStrip.Enabled = enabled;
+            pnlFilter.Enabled = enabled;
             symbolTree.Enabled = enabled;
         }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
@@ -16,7 +15,6 @@ namespace Caltalix.Windows.UI.Support
     /// </summary>
     public abstract class UCComponent : UserControl, IComponent, IDesignable, IRunnable, IMousable, IKeyboardable
     {
-        public const string PropertyCategory = "Component";
         protected const int Border = 4;
         private const int MarkSize = 5;
 
@@ -43,25 +41,18 @@ namespace Caltalix.Windows.UI.Support
             BackColor = Color.White;
         }
 
-        [Browsable(false)]
         public int ComponentId { get; private set; }
 
-        [Browsable(false)]
         public string TemplateFilename { get; private set; }
 
-        [Browsable(false)]
         public MdiWindow DataScreen { get { return dataScreen; } }
 
-        [Browsable(false)]
         public ComponentData Data { get { return data; } }
 
-        [Browsable(false)]
         public VisualData VisualData { get { return visualData; } }
 
-        [Browsable(false)]
         public bool RuntimeUpdate { get; set; }
 
-        [Browsable(false)]
         public bool ShowSizeMarks
         {
             get { return showSizeMarks; }
@@ -72,7 +63,6 @@ namespace Caltalix.Windows.UI.Support
             }
         }
 
-        [Category(PropertyCategory), Description("The text that the component shows.")]
         public virtual string Caption
         {
             get { return caption; }
@@ -83,7 +73,6 @@ namespace Caltalix.Windows.UI.Support
             }
         }
 
-        [Category(PropertyCategory), Description("The symbols that the component shows.")]
         public string Symbols
         {
             get { return string.Join(", ", data.InternalData.Symbols.ConvertAll(delegate(ComponentSymbol s) { return s.Name; }).ToArray()); }
@@ -296,10 +285,15 @@ namespace Caltalix.Windows.UI.Support
 
         #endregion
 
-        // Called when symbols were attached or detached.
+        // Called when symbols were attached or detached: the Properties window shows them.
         protected virtual void OnSymbolsChanged()
         {
             Invalidate(true);
+            ComponentPropertiesEditor propertiesEditor = MainWindow.SelfReference.PropertiesEditorRef;
+            if (propertiesEditor.SelectedComponent == this)
+            {
+                propertiesEditor.LoadProperty(this);
+            }
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
@@ -12,7 +11,7 @@ namespace Caltalix.Windows.UI.Support
     /// A chart of its symbols' values over time, drawn in the style that its template names
     /// (area, spline, line, bar or tank).
     /// </summary>
-    public class UCGraph : UCComponent
+    public class UCGraph : UCComponent, IScale
     {
         private const int GraphComponentId = 9;
         private const int HistoryLength = 100;
@@ -34,14 +33,12 @@ namespace Caltalix.Windows.UI.Support
             maximum = serializableComponent.Maximum;
         }
 
-        [Category(PropertyCategory), Description("The value at the bottom of the chart.")]
         public double Minimum
         {
             get { return minimum; }
             set { minimum = value; Invalidate(); }
         }
 
-        [Category(PropertyCategory), Description("The value at the top of the chart.")]
         public double Maximum
         {
             get { return maximum; }

@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using Caltalix.Windows.UCProbe.SharedData;
@@ -12,7 +11,7 @@ namespace Caltalix.Windows.UI.Support
     /// An instrument (gauge, tank, LED, ...): its template from the Templates folder shown in an
     /// IndicatorWidget, showing the value of its one symbol.
     /// </summary>
-    public class UCInstrument : UCComponent
+    public class UCInstrument : UCComponent, IScale
     {
         private const int InstrumentComponentId = 8;
 
@@ -44,14 +43,12 @@ namespace Caltalix.Windows.UI.Support
             }
         }
 
-        [Category(PropertyCategory), Description("The value at the start of the scale.")]
         public double Minimum
         {
             get { return Instrument.Minimum; }
             set { Instrument.Minimum = value; widget.Invalidate(); }
         }
 
-        [Category(PropertyCategory), Description("The value at the end of the scale.")]
         public double Maximum
         {
             get { return Instrument.Maximum; }
