@@ -253,12 +253,12 @@ namespace Caltalix.Windows.UI.Support
             set { owner.ShowSizeMarks = value; }
         }
 
-        // The location to save: moved back into view when the screen was scrolled past it
+        // The location to save, relative to the top left of the screen's components
         public Point NormalizedLocation { get; private set; }
 
         public void NormalizeCoordinates(Point minCoordinates)
         {
-            NormalizedLocation = new Point(owner.Left - Math.Min(minCoordinates.X, 0), owner.Top - Math.Min(minCoordinates.Y, 0));
+            NormalizedLocation = new Point(owner.Left - minCoordinates.X, owner.Top - minCoordinates.Y);
         }
     }
 

@@ -213,7 +213,7 @@ namespace Divelements.SandRibbon
             ToolStripMenuItem menuItem = new ToolStripMenuItem(item.Text, item.Image);
             menuItem.Enabled = item.Enabled;
             TD.SandBar.MenuButtonItem popupItem = item as TD.SandBar.MenuButtonItem;
-            if (popupItem == null)
+            if (popupItem == null || !popupItem.IsPopup)
             {
                 menuItem.Click += delegate { item.OnActivate(); };
                 return menuItem;

@@ -37,6 +37,12 @@ namespace TD.SandBar
 
         public new MenuItemCollection Items { get { return items; } }
 
+        // Whether it pops up a menu (rather than being an item of one)
+        internal bool IsPopup
+        {
+            get { return BeforePopup != null || items.Count > 0; }
+        }
+
         internal void OnBeforePopup()
         {
             if (BeforePopup != null)

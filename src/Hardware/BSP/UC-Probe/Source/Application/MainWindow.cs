@@ -2849,6 +2849,7 @@ namespace Caltalix.Windows.UI
             {
                 SetStatusBarMainMessage(LoadingFile + filepath);
                 newLayout = Caltalix.Windows.UI.Support.SerializableLayout.GetLayoutMainContent(zipFile);    // get main layout contents from xml files
+                LoadSettings(newLayout);
 
                 Caltalix.Windows.UI.Support.MdiWindow.LastComponentWithFocus = FocusOnNextAvailableComponent();
                 UpdateWorkspaceName(filepath);
