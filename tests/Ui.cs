@@ -99,6 +99,7 @@ namespace Caltalix.Tests
         {
             NewUser();
             MainWindow mainWindow = new MainWindow();
+            mainWindow.Size = new System.Drawing.Size(1200, 900);
             mainWindow.Show();
             Pump(300);
             return mainWindow;
