@@ -184,7 +184,7 @@ namespace Caltalix.Windows.UI.Support
             }
             catch (Exception exception)
             {
-                if (!(exception is IOException || exception is UnauthorizedAccessException))
+                if (!(exception is IOException || exception is InvalidDataException || exception is UnauthorizedAccessException))
                 {
                     throw;
                 }
