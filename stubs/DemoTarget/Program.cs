@@ -1,9 +1,9 @@
 // Stand-in for the embedded target (a device running uC/OS with uC/Probe's target code).
-// It holds a memory image whose 32-bit words change over time (each word, once read, rises and
+// It holds a memory image whose variables change over time (each variable, once read, rises and
 // falls between 0 and 100 at its own pace) and answers read requests: 'R', address (8 bytes),
 // length (2 bytes) -> 'A', address, length, the bytes; 'I' -> 'I', vendor id, product id, name.
 // On UDP port 9930 (--port N for another) and, with --serial DEVICE [--baud RATE], on that serial port.
-// --big-endian stores the words most significant byte first.
+// --big-endian stores the variables most significant byte first.
 using System;
 using System.Collections.Generic;
 using System.IO.Ports;
@@ -21,7 +21,8 @@ namespace DemoTarget
         private const string DeviceName = "uC/Probe demo target";
         private const int HeaderLength = 11;
 
-        private static readonly Dictionary<ulong, uint> memory = new Dictionary<ulong, uint>();
+        private static readonly Dictionary<ulong, byte> memory = new Dictionary<ulong, byte>();
+        private static readonly Dictionary<ulong, int> variables = new Dictionary<ulong, int>();
         private static readonly DateTime start = DateTime.Now;
         private static bool bigEndian;
 
@@ -55,39 +56,50 @@ namespace DemoTarget
                 Thread.Sleep(50);
                 lock (memory)
                 {
-                    foreach (ulong address in new List<ulong>(memory.Keys))
+                    foreach (KeyValuePair<ulong, int> variable in variables)
                     {
-                        memory[address] = Wave(address);
+                        Store(variable.Key, variable.Value);
                     }
                 }
             }
         }
 
-        // The value of the word at that address now
+        // The value of the variable at that address now
         private static uint Wave(ulong address)
         {
-            ulong hash = (address >> 2) * 2654435761UL;
+            ulong hash = address * 2654435761UL;
             double period = 2 + hash % 9;
             double phase = (hash >> 8) % 360 * Math.PI / 180;
             return (uint)Math.Round(50 + 50 * Math.Sin(2 * Math.PI * (DateTime.Now - start).TotalSeconds / period + phase));
         }
 
+        // Writes the variable's value now into the memory image
+        private static void Store(ulong address, int length)
+        {
+            uint value = Wave(address);
+            for (int ii = 0; ii < length; ii++)
+            {
+                int shift = 8 * (bigEndian ? length - 1 - ii : ii);
+                memory[address + (ulong)ii] = shift < 32 ? (byte)(value >> shift) : (byte)0;
+            }
+        }
+
+        // Reads the memory image; a variable read for the first time starts to change from then on
         private static byte[] ReadMemory(ulong address, int length)
         {
             byte[] data = new byte[length];
             lock (memory)
             {
+                if (!variables.ContainsKey(address))
+                {
+                    variables[address] = length;
+                    Store(address, length);
+                }
                 for (int ii = 0; ii < length; ii++)
                 {
-                    ulong byteAddress = address + (ulong)ii;
-                    ulong word = byteAddress & ~3UL;
-                    uint value;
-                    if (!memory.TryGetValue(word, out value))
-                    {
-                        value = memory[word] = Wave(word);
-                    }
-                    int shift = 8 * (bigEndian ? 3 - (int)(byteAddress - word) : (int)(byteAddress - word));
-                    data[ii] = (byte)(value >> shift);
+                    byte value;
+                    memory.TryGetValue(address + (ulong)ii, out value);
+                    data[ii] = value;
                 }
             }
             return data;
