@@ -16,8 +16,13 @@ namespace Caltalix.Tests
     public static class Ui
     {
         private static Control dispatcher;
+        private static bool clicking;
         private static readonly List<string> messages = new List<string>();
         private static readonly Queue<DialogResult> answers = new Queue<DialogResult>();
+        private static readonly Queue<string> files = new Queue<string>();
+
+        // What the user does in a dialog of that type, by the type's name
+        public static readonly Dictionary<string, Action<Form>> Dialogs = new Dictionary<string, Action<Form>>();
 
         // What the user does in the registration dialog: press Evaluate, or type a key and press Register, then Close
         public static string LicenceKey;
@@ -33,6 +38,12 @@ namespace Caltalix.Tests
             {
                 answers.Enqueue(result);
             }
+        }
+
+        // The file to choose in the next open or save dialog
+        public static void ChooseFile(string filepath)
+        {
+            files.Enqueue(filepath);
         }
 
         public static void Run(Action body)
@@ -90,6 +101,8 @@ namespace Caltalix.Tests
             CommandCache.Instance.ClearCommands();
             messages.Clear();
             answers.Clear();
+            files.Clear();
+            Dialogs.Clear();
             LicenceKey = null;
             PressEvaluate = true;
         }
@@ -164,6 +177,10 @@ namespace Caltalix.Tests
 
         private static void AnswerDialogs()
         {
+            if (clicking)
+            {
+                return;
+            }
             foreach (Form form in new ArrayList(Application.OpenForms))
             {
                 if (form is Registration && form.Visible)
@@ -185,6 +202,22 @@ namespace Caltalix.Tests
                         Click(form.Controls["btnClose"]);
                     }
                 }
+                else if (form.GetType().Name == "DialogForm" && form.Visible)
+                {
+                    // Types the file's name and presses Open (or Save)
+                    FileDialog fileDialog = form.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form) as FileDialog;
+                    if (fileDialog != null && files.Count > 0)
+                    {
+                        Field<ComboBox>(fileDialog, "fileNameComboBox").Text = files.Dequeue();
+                        Click(Field<Button>(fileDialog, "openSaveButton"));
+                    }
+                }
+                else if (Dialogs.ContainsKey(form.GetType().Name) && form.Visible)
+                {
+                    Action<Form> dialog = Dialogs[form.GetType().Name];
+                    Dialogs.Remove(form.GetType().Name);
+                    dispatcher.BeginInvoke(new MethodInvoker(delegate { dialog(form); }));
+                }
                 else if (form.GetType().Name == "MessageBoxForm" && form.Visible)
                 {
                     FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -197,7 +230,12 @@ namespace Caltalix.Tests
         // Clicks after the timer's tick has returned, so that the dialogs the click opens get answered too
         private static void Click(Control button)
         {
-            dispatcher.BeginInvoke(new MethodInvoker(((Button)button).PerformClick));
+            clicking = true;
+            dispatcher.BeginInvoke(new MethodInvoker(delegate
+            {
+                clicking = false;
+                ((Button)button).PerformClick();
+            }));
         }
 
         private static void CloseOpenWindows()
