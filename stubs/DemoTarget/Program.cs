@@ -6,6 +6,7 @@
 // --big-endian stores the variables most significant byte first.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.IO.Ports;
 using System.Net;
 using System.Net.Sockets;
@@ -146,12 +147,27 @@ namespace DemoTarget
 
         private static void ServeSerial(string device, int baudRate)
         {
-            SerialPort port = new SerialPort(device, baudRate, Parity.None, 8, StopBits.One);
-            port.Open();
+            Stream port;
+            try
+            {
+                SerialPort serialPort = new SerialPort(device, baudRate, Parity.None, 8, StopBits.One);
+                serialPort.Open();
+                port = serialPort.BaseStream;
+            }
+            catch (IOException)
+            {
+                // A port without modem lines (a pseudo-terminal) is read and written as the device file it is
+                port = new FileStream(device, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
+            }
             while (true)
             {
                 byte[] request = new byte[HeaderLength];
-                request[0] = (byte)port.ReadByte();
+                int kind = port.ReadByte();
+                if (kind < 0)
+                {
+                    return;
+                }
+                request[0] = (byte)kind;
                 int length = request[0] == 'R' ? HeaderLength : 1;
                 for (int count = 1; count < length; )
                 {
@@ -161,6 +177,7 @@ namespace DemoTarget
                 if (answer != null)
                 {
                     port.Write(answer, 0, answer.Length);
+                    port.Flush();
                 }
             }
         }
