@@ -42,7 +42,6 @@ namespace Caltalix.Windows.Communication
         protected Target()
         {
             Settings settings = Settings.Instance;
-            RequestDelay = 0;
             WaitTime = settings.CommSettings.WaitTime;
             Automatic = settings.CommSettings.AutomaticWaitTime;
         }

@@ -45,8 +45,6 @@ namespace Caltalix.Windows.UI.Support
 
         public string TemplateFilename { get; private set; }
 
-        public MdiWindow DataScreen { get { return dataScreen; } }
-
         public ComponentData Data { get { return data; } }
 
         public VisualData VisualData { get { return visualData; } }
