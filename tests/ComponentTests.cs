@@ -93,17 +93,17 @@ namespace Caltalix.Tests
                 Screens.Select(screen, new Rectangle(0, 0, 700, 500));
                 MdiWindow.LastComponentWithFocus = (IComponent)tank;
                 screen.AlignLefts();
-                Assert.True(new[] { led, tank, meter }.All(c => c.Left == 20));
+                Assert.True(new[] { led, tank, meter }.All(component => component.Left == 20));
                 screen.AlignRights();
-                Assert.True(new[] { led, tank, meter }.All(c => c.Right == meter.Right) && meter.Left == 20);
+                Assert.True(new[] { led, tank, meter }.All(component => component.Right == meter.Right) && meter.Left == 20);
                 screen.AlignTops();
-                Assert.True(new[] { led, tank, meter }.All(c => c.Top == 40));
+                Assert.True(new[] { led, tank, meter }.All(component => component.Top == 40));
                 screen.AlignBottoms();
-                Assert.True(new[] { led, tank, meter }.All(c => c.Bottom == tank.Bottom));
+                Assert.True(new[] { led, tank, meter }.All(component => component.Bottom == tank.Bottom));
                 screen.AlignCenters();
-                Assert.True(new[] { led, meter }.All(c => c.Left + c.Width / 2 == tank.Left + tank.Width / 2));
+                Assert.True(new[] { led, meter }.All(component => component.Left + component.Width / 2 == tank.Left + tank.Width / 2));
                 screen.AlignMiddles();
-                Assert.True(new[] { led, meter }.All(c => c.Top + c.Height / 2 == tank.Top + tank.Height / 2));
+                Assert.True(new[] { led, meter }.All(component => component.Top + component.Height / 2 == tank.Top + tank.Height / 2));
                 led.Location = new Point(33, 47);
                 screen.AlignToGrid();
                 Assert.Equal(new Point(30, 50), led.Location);
@@ -125,11 +125,11 @@ namespace Caltalix.Tests
                 Screens.CheckSymbol(mainWindow, file, "Speed", true);
                 Screens.CheckSymbol(mainWindow, file, "Level", true);
                 Assert.Contains(Ui.Messages, message => message.Contains("shows one symbol only"));
-                Assert.Equal(new[] { "Speed" }, ((IComponent)tank).Data.InternalData.Symbols.Select(s => s.Name));
+                Assert.Equal(new[] { "Speed" }, ((IComponent)tank).Data.InternalData.Symbols.Select(symbol => symbol.Name));
                 Control chart = Screens.Drop(mainWindow, "rbbBarChart", 400, 300);
                 Screens.CheckSymbol(mainWindow, file, "Speed", true);
                 Screens.CheckSymbol(mainWindow, file, "Level", true);
-                Assert.Equal(new[] { "Speed", "Level" }, ((IComponent)chart).Data.InternalData.Symbols.Select(s => s.Name));
+                Assert.Equal(new[] { "Speed", "Level" }, ((IComponent)chart).Data.InternalData.Symbols.Select(symbol => symbol.Name));
             });
         }
     }

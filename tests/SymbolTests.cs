@@ -18,9 +18,9 @@ namespace Caltalix.Tests
             {
                 ulong baseAddress = name.Contains("64") ? 0x80000000UL : 0x20000000UL;
                 List<BrowserSymbol> symbols = SymbolFile.ReadElf(Screens.DataFile(name));
-                Assert.Equal(new[] { "Flag", "Level", "Speed", "Total" }, symbols.Select(s => s.Name));
-                Assert.Equal(new[] { baseAddress + 0x16, baseAddress + 0x14, baseAddress + 0x10, baseAddress + 0x18 }, symbols.Select(s => s.Address));
-                Assert.Equal(new[] { 1, 2, 4, 8 }, symbols.Select(s => s.Size));
+                Assert.Equal(new[] { "Flag", "Level", "Speed", "Total" }, symbols.Select(symbol => symbol.Name));
+                Assert.Equal(new[] { baseAddress + 0x16, baseAddress + 0x14, baseAddress + 0x10, baseAddress + 0x18 }, symbols.Select(symbol => symbol.Address));
+                Assert.Equal(new[] { 1, 2, 4, 8 }, symbols.Select(symbol => symbol.Size));
             }
         }
 

@@ -64,10 +64,10 @@ namespace Caltalix.Tests
                 Assert.Equal(Screens.DataFile("target32be.elf"), mainWindow.GetSymbolFiles().Files.Single().Filepath);
                 MdiWindow screen = mainWindow.ActiveWindow;
                 Assert.Equal("Data Screen (0)", screen.Text);
-                Assert.Equal(new[] { Global.Tank2Filename, Global.ChartAreaFilename }, screen.Controls.Cast<UCComponent>().Select(c => c.TemplateFilename));
+                Assert.Equal(new[] { Global.Tank2Filename, Global.ChartAreaFilename }, screen.Controls.Cast<UCComponent>().Select(component => component.TemplateFilename));
                 Assert.IsType<UCTank2>(screen.Controls[0]);
                 Assert.Equal(new Point(160, 0), screen.Controls[1].Location - new Size(screen.Controls[0].Location));
-                Assert.Equal(new[] { "Level", "Flag" }, ((IComponent)screen.Controls[1]).Data.InternalData.Symbols.Select(s => s.Name));
+                Assert.Equal(new[] { "Level", "Flag" }, ((IComponent)screen.Controls[1]).Data.InternalData.Symbols.Select(symbol => symbol.Name));
 
                 // The screen that was closed loads when its node is clicked
                 Node closed = Screens.ExplorerNode(mainWindow, "New Project (0)\\New Node (1)\\Data Screen (0)");
@@ -104,7 +104,7 @@ namespace Caltalix.Tests
 
                 Node imported = folder.Nodes[0];
                 Assert.Equal("New Project (0)", imported.Text);
-                Assert.Equal(new[] { "Data Screen (0)", "New Node (1)" }, imported.Nodes.Cast<Node>().Select(n => n.Text));
+                Assert.Equal(new[] { "Data Screen (0)", "New Node (1)" }, imported.Nodes.Cast<Node>().Select(node => node.Text));
                 MdiWindow screen = mainWindow.GetMdiWindow((string)imported.Nodes[0].Key);
                 Assert.True(screen.IsOpen);
                 IComponent led = Screens.Components(screen).Single();

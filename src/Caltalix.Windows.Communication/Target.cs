@@ -38,20 +38,36 @@ namespace Caltalix.Windows.Communication
         private DateTime lastUpdateInfo;
         private DateTime lastSlowQueue;
         private double roundTrip;
+        private int requestDelay;
+        private int waitTime;
+        private bool automatic;
 
         protected Target()
         {
             Settings settings = Settings.Instance;
-            WaitTime = settings.CommSettings.WaitTime;
-            Automatic = settings.CommSettings.AutomaticWaitTime;
+            waitTime = settings.CommSettings.WaitTime;
+            automatic = settings.CommSettings.AutomaticWaitTime;
         }
 
         // Milliseconds between two requests
-        protected int RequestDelay { get; set; }
+        protected int RequestDelay
+        {
+            get { return requestDelay; }
+            set { requestDelay = value; }
+        }
 
         // Milliseconds to wait for an answer (worked out from the answers when Automatic)
-        protected int WaitTime { get; set; }
-        protected bool Automatic { get; set; }
+        protected int WaitTime
+        {
+            get { return waitTime; }
+            set { waitTime = value; }
+        }
+
+        protected bool Automatic
+        {
+            get { return automatic; }
+            set { automatic = value; }
+        }
 
         public void SetStatusMessageDelegate(StatusMessageDelegate messageDelegate)
         {

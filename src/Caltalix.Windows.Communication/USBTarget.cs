@@ -15,10 +15,34 @@ namespace Caltalix.Windows.Communication
 
         public class UsbDeviceInfo
         {
-            public string VendorID { get; set; }
-            public string ProductID { get; set; }
-            public string FriendlyName { get; set; }
-            public string PhysicalDeviceObjectName { get; set; }
+            private string vendorID;
+            private string productID;
+            private string friendlyName;
+            private string physicalDeviceObjectName;
+
+            public string VendorID
+            {
+                get { return vendorID; }
+                set { vendorID = value; }
+            }
+
+            public string ProductID
+            {
+                get { return productID; }
+                set { productID = value; }
+            }
+
+            public string FriendlyName
+            {
+                get { return friendlyName; }
+                set { friendlyName = value; }
+            }
+
+            public string PhysicalDeviceObjectName
+            {
+                get { return physicalDeviceObjectName; }
+                set { physicalDeviceObjectName = value; }
+            }
         }
 
         // The devices that the USB driver finds

@@ -8,26 +8,50 @@ namespace Caltalix.Windows.UCProbe.SharedData
     /// </summary>
     public class SymbolCommand
     {
+        private readonly ComponentSymbol symbol;
+        private bool remove;
+        private bool active;
+        private bool valid;
+        private ulong value;
+
         public SymbolCommand(ComponentSymbol symbol)
         {
-            Symbol = symbol;
+            this.symbol = symbol;
         }
 
-        public ComponentSymbol Symbol { get; private set; }
+        public ComponentSymbol Symbol
+        {
+            get { return symbol; }
+        }
 
         // Flagged to leave the cache at the next RemoveFlaggedCommands
-        public bool Remove { get; set; }
+        public bool Remove
+        {
+            get { return remove; }
+            set { remove = value; }
+        }
 
         // Whether a running component shows the symbol (it is then read in the fast queue)
-        public bool Active { get; set; }
+        public bool Active
+        {
+            get { return active; }
+            set { active = value; }
+        }
 
-        public bool Valid { get; private set; }
-        public ulong Value { get; private set; }
+        public bool Valid
+        {
+            get { return valid; }
+        }
+
+        public ulong Value
+        {
+            get { return value; }
+        }
 
         public void SetValue(ulong value)
         {
-            Value = value;
-            Valid = true;
+            this.value = value;
+            valid = true;
         }
     }
 
@@ -144,7 +168,7 @@ namespace Caltalix.Windows.UCProbe.SharedData
             lock (commandSets)
             {
                 List<CommandSet> sets = new List<CommandSet>(commandSets.Values);
-                sets.Sort(delegate(CommandSet a, CommandSet b) { return a.Order.CompareTo(b.Order); });
+                sets.Sort(delegate(CommandSet first, CommandSet second) { return first.Order.CompareTo(second.Order); });
                 foreach (CommandSet commandSet in sets)
                 {
                     if (commandSet.Enabled && commandSet.ScreenEnabled)
@@ -169,17 +193,33 @@ namespace Caltalix.Windows.UCProbe.SharedData
 
         private class CommandSet
         {
-            public CommandSet()
+            private readonly List<SymbolCommand> commands = new List<SymbolCommand>();
+            private bool enabled = true;
+            private bool screenEnabled = true;
+            private int order;
+
+            public List<SymbolCommand> Commands
             {
-                Commands = new List<SymbolCommand>();
-                Enabled = true;
-                ScreenEnabled = true;
+                get { return commands; }
             }
 
-            public List<SymbolCommand> Commands { get; private set; }
-            public bool Enabled { get; set; }
-            public bool ScreenEnabled { get; set; }
-            public int Order { get; set; }
+            public bool Enabled
+            {
+                get { return enabled; }
+                set { enabled = value; }
+            }
+
+            public bool ScreenEnabled
+            {
+                get { return screenEnabled; }
+                set { screenEnabled = value; }
+            }
+
+            public int Order
+            {
+                get { return order; }
+                set { order = value; }
+            }
         }
     }
 }

@@ -17,28 +17,81 @@ namespace Caltalix.Windows.UCProbe.SharedData
         [Serializable]
         public class PersistingNode
         {
+            private readonly string name;
+            private readonly string key;
+            private readonly int level;
+            private readonly bool expanded;
+            private readonly DataNode.NodeType type;
+            private readonly string screenFilename;
+            private readonly bool disabled;
+
             public PersistingNode(string name, string key, int level, bool expanded, DataNode.NodeType type, string screenFilename, bool disabled)
             {
-                Name = name;
-                Key = key;
-                Level = level;
-                Expanded = expanded;
-                Type = type;
-                ScreenFilename = screenFilename;
-                Disabled = disabled;
+                this.name = name;
+                this.key = key;
+                this.level = level;
+                this.expanded = expanded;
+                this.type = type;
+                this.screenFilename = screenFilename;
+                this.disabled = disabled;
             }
 
-            public string Name { get; private set; }
-            public string Key { get; private set; }
-            public int Level { get; private set; }
-            public bool Expanded { get; private set; }
-            public DataNode.NodeType Type { get; private set; }
-            public string ScreenFilename { get; private set; }
-            public bool Disabled { get; private set; }
+            public string Name
+            {
+                get { return name; }
+            }
+
+            public string Key
+            {
+                get { return key; }
+            }
+
+            public int Level
+            {
+                get { return level; }
+            }
+
+            public bool Expanded
+            {
+                get { return expanded; }
+            }
+
+            public DataNode.NodeType Type
+            {
+                get { return type; }
+            }
+
+            public string ScreenFilename
+            {
+                get { return screenFilename; }
+            }
+
+            public bool Disabled
+            {
+                get { return disabled; }
+            }
         }
 
-        public SymbolFile SymbolFiles { get; set; }
-        public List<PersistingNode> PersistingNodes { get; set; }
-        public string Guid { get; set; }
+        private SymbolFile symbolFiles;
+        private List<PersistingNode> persistingNodes;
+        private string guid;
+
+        public SymbolFile SymbolFiles
+        {
+            get { return symbolFiles; }
+            set { symbolFiles = value; }
+        }
+
+        public List<PersistingNode> PersistingNodes
+        {
+            get { return persistingNodes; }
+            set { persistingNodes = value; }
+        }
+
+        public string Guid
+        {
+            get { return guid; }
+            set { guid = value; }
+        }
     }
 }

@@ -127,46 +127,69 @@ namespace Caltalix.Windows.UCProbe.SharedData
     [Serializable]
     public class RS232Settings
     {
-        public RS232Settings()
+        private string comPort = string.Empty;
+        private string baudRate = "115200";
+
+        public string ComPort
         {
-            ComPort = string.Empty;
-            BaudRate = "115200";
+            get { return comPort; }
+            set { comPort = value; }
         }
 
-        public string ComPort { get; set; }
-        public string BaudRate { get; set; }
+        public string BaudRate
+        {
+            get { return baudRate; }
+            set { baudRate = value; }
+        }
     }
 
     [Serializable]
     public class JLinkSettings
     {
-        public JLinkSettings()
-        {
-            Speed = 4000;
-        }
+        private int speed = 4000;
+        private bool resetUponConnection;
 
         // kHz
-        public int Speed { get; set; }
-        public bool ResetUponConnection { get; set; }
+        public int Speed
+        {
+            get { return speed; }
+            set { speed = value; }
+        }
+
+        public bool ResetUponConnection
+        {
+            get { return resetUponConnection; }
+            set { resetUponConnection = value; }
+        }
     }
 
     [Serializable]
     public class TCPSettings
     {
+        private string remoteHost = "127.0.0.1";
+        private string remotePort = "9930";
+        private short writeDelay;
         [NonSerialized]
         private bool simulation;
 
-        public TCPSettings()
+        public string RemoteHost
         {
-            RemoteHost = "127.0.0.1";
-            RemotePort = "9930";
+            get { return remoteHost; }
+            set { remoteHost = value; }
         }
 
-        public string RemoteHost { get; set; }
-        public string RemotePort { get; set; }
+        public string RemotePort
+        {
+            get { return remotePort; }
+            set { remotePort = value; }
+        }
 
         // Milliseconds between two requests
-        public short WriteDelay { get; set; }
+        public short WriteDelay
+        {
+            get { return writeDelay; }
+            set { writeDelay = value; }
+        }
 
         // Whether the target is the simulation (not kept between runs)
         public bool Simulation { get { return simulation; } set { simulation = value; } }
@@ -175,22 +198,40 @@ namespace Caltalix.Windows.UCProbe.SharedData
     [Serializable]
     public class USBSettings
     {
-        public USBSettings()
+        private string vendorId = string.Empty;
+        private string productId = string.Empty;
+        private short writeDelay;
+
+        public string VendorId
         {
-            VendorId = string.Empty;
-            ProductId = string.Empty;
+            get { return vendorId; }
+            set { vendorId = value; }
         }
 
-        public string VendorId { get; set; }
-        public string ProductId { get; set; }
-        public short WriteDelay { get; set; }
+        public string ProductId
+        {
+            get { return productId; }
+            set { productId = value; }
+        }
+
+        public short WriteDelay
+        {
+            get { return writeDelay; }
+            set { writeDelay = value; }
+        }
     }
 
     [Serializable]
     public class TargetSettings
     {
+        private ByteOrder byteOrder;
+
         // Byte order of the target's memory, used to decode the values read from it
-        public ByteOrder ByteOrder { get; set; }
+        public ByteOrder ByteOrder
+        {
+            get { return byteOrder; }
+            set { byteOrder = value; }
+        }
     }
 
     [Serializable]
@@ -211,18 +252,34 @@ namespace Caltalix.Windows.UCProbe.SharedData
         // The data screens that follow the grid settings (not kept with the settings)
         private static readonly List<GridUpdate> gridUpdates = new List<GridUpdate>();
 
-        public Grid()
+        private int spacing = 10;
+        private Color gridColor = Color.LightGray;
+        private bool snapToGrid = true;
+        private DashStyle dashStyle = DashStyle.Solid;
+
+        public int Spacing
         {
-            Spacing = 10;
-            GridColor = Color.LightGray;
-            SnapToGrid = true;
-            DashStyle = DashStyle.Solid;
+            get { return spacing; }
+            set { spacing = value; }
         }
 
-        public int Spacing { get; set; }
-        public Color GridColor { get; set; }
-        public bool SnapToGrid { get; set; }
-        public DashStyle DashStyle { get; set; }
+        public Color GridColor
+        {
+            get { return gridColor; }
+            set { gridColor = value; }
+        }
+
+        public bool SnapToGrid
+        {
+            get { return snapToGrid; }
+            set { snapToGrid = value; }
+        }
+
+        public DashStyle DashStyle
+        {
+            get { return dashStyle; }
+            set { dashStyle = value; }
+        }
 
         public void OnGridUpdate(GridUpdate gridUpdate)
         {

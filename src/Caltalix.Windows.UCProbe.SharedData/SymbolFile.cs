@@ -121,23 +121,27 @@ namespace Caltalix.Windows.UCProbe.SharedData
                     }
                 }
             }
-            fileSymbols.Sort(delegate(BrowserSymbol a, BrowserSymbol b) { return string.CompareOrdinal(a.Name, b.Name); });
+            fileSymbols.Sort(delegate(BrowserSymbol first, BrowserSymbol second) { return string.CompareOrdinal(first.Name, second.Name); });
             return fileSymbols;
         }
 
         private class ElfReader
         {
             private readonly byte[] data;
+            private readonly bool is64;
             private readonly bool bigEndian;
 
             public ElfReader(byte[] data, bool is64, bool bigEndian)
             {
                 this.data = data;
+                this.is64 = is64;
                 this.bigEndian = bigEndian;
-                Is64 = is64;
             }
 
-            public bool Is64 { get; private set; }
+            public bool Is64
+            {
+                get { return is64; }
+            }
 
             public ulong Read(int offset, int length)
             {

@@ -8,18 +8,38 @@ namespace Caltalix.Windows.UCProbe.SharedData
     /// </summary>
     public class BrowserSymbol
     {
+        private readonly string filepath;
+        private readonly string name;
+        private readonly ulong address;
+        private readonly int size;
+
         public BrowserSymbol(string filepath, string name, ulong address, int size)
         {
-            Filepath = filepath;
-            Name = name;
-            Address = address;
-            Size = size;
+            this.filepath = filepath;
+            this.name = name;
+            this.address = address;
+            this.size = size;
         }
 
-        public string Filepath { get; private set; }
-        public string Name { get; private set; }
-        public ulong Address { get; private set; }
-        public int Size { get; private set; }
+        public string Filepath
+        {
+            get { return filepath; }
+        }
+
+        public string Name
+        {
+            get { return name; }
+        }
+
+        public ulong Address
+        {
+            get { return address; }
+        }
+
+        public int Size
+        {
+            get { return size; }
+        }
 
         // The symbol's key in the symbol browser
         public string Key { get { return GetKey(Filepath, Name); } }
@@ -38,6 +58,12 @@ namespace Caltalix.Windows.UCProbe.SharedData
     {
         private static int lastIdentifier;
 
+        private string filepath;
+        private string name;
+        private ulong address;
+        private int size;
+        private string uniqueKey;
+        private int identifier;
         [NonSerialized]
         private SymbolCommand symbolCommand;
         [NonSerialized]
@@ -45,25 +71,52 @@ namespace Caltalix.Windows.UCProbe.SharedData
 
         public ComponentSymbol(BrowserSymbol symbol, int identifier)
         {
-            Filepath = symbol.Filepath;
-            Name = symbol.Name;
-            Address = symbol.Address;
-            Size = symbol.Size;
-            UniqueKey = symbol.Key;
-            Identifier = identifier;
+            filepath = symbol.Filepath;
+            name = symbol.Name;
+            address = symbol.Address;
+            size = symbol.Size;
+            uniqueKey = symbol.Key;
+            this.identifier = identifier;
             addToCommandCache = true;
         }
 
-        public string Filepath { get; set; }
-        public string Name { get; set; }
-        public ulong Address { get; set; }
-        public int Size { get; set; }
+        public string Filepath
+        {
+            get { return filepath; }
+            set { filepath = value; }
+        }
+
+        public string Name
+        {
+            get { return name; }
+            set { name = value; }
+        }
+
+        public ulong Address
+        {
+            get { return address; }
+            set { address = value; }
+        }
+
+        public int Size
+        {
+            get { return size; }
+            set { size = value; }
+        }
 
         // The symbol's browser key when it was attached
-        public string UniqueKey { get; set; }
+        public string UniqueKey
+        {
+            get { return uniqueKey; }
+            set { uniqueKey = value; }
+        }
 
         // Tells apart the components that hold the same symbol
-        public int Identifier { get; set; }
+        public int Identifier
+        {
+            get { return identifier; }
+            set { identifier = value; }
+        }
 
         public SymbolCommand SymbolCommand { get { return symbolCommand; } set { symbolCommand = value; } }
 

@@ -1,4 +1,3 @@
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace Caltalix.Windows.UI.Support
@@ -8,26 +7,47 @@ namespace Caltalix.Windows.UI.Support
     /// </summary>
     public class AboutProbe : Form
     {
+        private System.Windows.Forms.Label lblAbout;
+        private System.Windows.Forms.Button btnOK;
+
         public AboutProbe()
         {
-            Text = "About uC/Probe";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowInTaskbar = false;
-            ClientSize = new Size(340, 150);
-            Label about = new Label();
-            about.Text = "uC/Probe\nVersion " + Application.ProductVersion + "\n\nShows the live values of an embedded target's variables.\nCaltalix";
-            about.SetBounds(15, 15, 310, 90);
-            Button ok = new Button();
-            ok.Text = "OK";
-            ok.DialogResult = DialogResult.OK;
-            ok.SetBounds(250, 112, 75, 27);
-            Controls.Add(about);
-            Controls.Add(ok);
-            AcceptButton = ok;
-            CancelButton = ok;
+            InitializeComponent();
+        }
+
+        private void InitializeComponent()
+        {
+            this.lblAbout = new System.Windows.Forms.Label();
+            this.btnOK = new System.Windows.Forms.Button();
+            this.SuspendLayout();
+            // 
+            // lblAbout
+            // 
+            this.lblAbout.Location = new System.Drawing.Point(15, 15);
+            this.lblAbout.Size = new System.Drawing.Size(310, 90);
+            this.lblAbout.Text = "uC/Probe\nVersion " + Application.ProductVersion + "\n\nShows the live values of an embedded target's variables.\nCaltalix";
+            // 
+            // btnOK
+            // 
+            this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.btnOK.Location = new System.Drawing.Point(250, 112);
+            this.btnOK.Size = new System.Drawing.Size(75, 27);
+            this.btnOK.Text = "OK";
+            // 
+            // AboutProbe
+            // 
+            this.AcceptButton = this.btnOK;
+            this.CancelButton = this.btnOK;
+            this.ClientSize = new System.Drawing.Size(340, 150);
+            this.Controls.Add(this.lblAbout);
+            this.Controls.Add(this.btnOK);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.ShowInTaskbar = false;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.Text = "About uC/Probe";
+            this.ResumeLayout(false);
         }
     }
 }

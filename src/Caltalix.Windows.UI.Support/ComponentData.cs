@@ -27,6 +27,8 @@ namespace Caltalix.Windows.UI.Support
         private readonly ComponentInternalData internalData = new ComponentInternalData();
         private readonly string key = Utensils.GetUniqueKey();
         private readonly int identifier = ComponentSymbol.NewIdentifier();
+        private string dataScreenKey;
+        private bool needsSymbolRelinking;
 
         private Action<List<ComponentSymbol>> getSymbolInfo;
         private Action<ComponentSymbol> addSymbolToFile;
@@ -44,10 +46,18 @@ namespace Caltalix.Windows.UI.Support
         public ComponentInternalData InternalData { get { return internalData; } }
         public string Key { get { return key; } }
         public int Identifier { get { return identifier; } }
-        public string DataScreenKey { get; set; }
+        public string DataScreenKey
+        {
+            get { return dataScreenKey; }
+            set { dataScreenKey = value; }
+        }
 
         // Whether the symbols' addresses must be looked up again before the next run
-        public bool NeedsSymbolRelinking { get; set; }
+        public bool NeedsSymbolRelinking
+        {
+            get { return needsSymbolRelinking; }
+            set { needsSymbolRelinking = value; }
+        }
 
         #region Callbacks set by the data screen
 
@@ -116,7 +126,7 @@ namespace Caltalix.Windows.UI.Support
         {
             foreach (BrowserSymbol symbol in symbols)
             {
-                ComponentSymbol found = internalData.Symbols.Find(delegate(ComponentSymbol s) { return s.UniqueKey == symbol.Key; });
+                ComponentSymbol found = internalData.Symbols.Find(delegate(ComponentSymbol componentSymbol) { return componentSymbol.UniqueKey == symbol.Key; });
                 if (found != null)
                 {
                     internalData.Symbols.Remove(found);
@@ -150,11 +160,11 @@ namespace Caltalix.Windows.UI.Support
             }
             foreach (string filepath in filepaths)
             {
-                getSymbolInfo(internalData.Symbols.FindAll(delegate(ComponentSymbol s) { return s.Filepath == filepath; }));
+                getSymbolInfo(internalData.Symbols.FindAll(delegate(ComponentSymbol symbol) { return symbol.Filepath == filepath; }));
             }
-            List<ComponentSymbol> toRead = internalData.Symbols.FindAll(delegate(ComponentSymbol s)
+            List<ComponentSymbol> toRead = internalData.Symbols.FindAll(delegate(ComponentSymbol symbol)
             {
-                return (s.AddToCommandCache || s.SymbolCommand == null) && MainWindow.SelfReference.DetermineIfSymbolExists(s);
+                return (symbol.AddToCommandCache || symbol.SymbolCommand == null) && MainWindow.SelfReference.DetermineIfSymbolExists(symbol);
             });
             CommandCache.Instance.AddCommands(toRead, DataScreenKey);
             NeedsSymbolRelinking = false;
@@ -239,6 +249,7 @@ namespace Caltalix.Windows.UI.Support
     public class VisualData
     {
         private readonly UCComponent owner;
+        private Point normalizedLocation;
 
         public VisualData(UCComponent owner)
         {
@@ -254,11 +265,14 @@ namespace Caltalix.Windows.UI.Support
         }
 
         // The location to save, relative to the top left of the screen's components
-        public Point NormalizedLocation { get; private set; }
+        public Point NormalizedLocation
+        {
+            get { return normalizedLocation; }
+        }
 
         public void NormalizeCoordinates(Point minCoordinates)
         {
-            NormalizedLocation = new Point(owner.Left - minCoordinates.X, owner.Top - minCoordinates.Y);
+            normalizedLocation = new Point(owner.Left - minCoordinates.X, owner.Top - minCoordinates.Y);
         }
     }
 
@@ -268,20 +282,69 @@ namespace Caltalix.Windows.UI.Support
     [Serializable]
     public class SerializableComponent
     {
-        public SerializableComponent()
-        {
-            Symbols = new List<ComponentSymbol>();
-        }
+        private int componentId;
+        private Type objectType;
+        private string templateFilename;
+        private Point location;
+        private Size size;
+        private string caption;
+        private double minimum;
+        private double maximum;
+        private List<ComponentSymbol> symbols = new List<ComponentSymbol>();
 
         // 4 workbook, 8 instrument, 9 graph
-        public int ComponentId { get; set; }
-        public Type ObjectType { get; set; }
-        public string TemplateFilename { get; set; }
-        public Point Location { get; set; }
-        public Size Size { get; set; }
-        public string Caption { get; set; }
-        public double Minimum { get; set; }
-        public double Maximum { get; set; }
-        public List<ComponentSymbol> Symbols { get; set; }
+        public int ComponentId
+        {
+            get { return componentId; }
+            set { componentId = value; }
+        }
+
+        public Type ObjectType
+        {
+            get { return objectType; }
+            set { objectType = value; }
+        }
+
+        public string TemplateFilename
+        {
+            get { return templateFilename; }
+            set { templateFilename = value; }
+        }
+
+        public Point Location
+        {
+            get { return location; }
+            set { location = value; }
+        }
+
+        public Size Size
+        {
+            get { return size; }
+            set { size = value; }
+        }
+
+        public string Caption
+        {
+            get { return caption; }
+            set { caption = value; }
+        }
+
+        public double Minimum
+        {
+            get { return minimum; }
+            set { minimum = value; }
+        }
+
+        public double Maximum
+        {
+            get { return maximum; }
+            set { maximum = value; }
+        }
+
+        public List<ComponentSymbol> Symbols
+        {
+            get { return symbols; }
+            set { symbols = value; }
+        }
     }
 }

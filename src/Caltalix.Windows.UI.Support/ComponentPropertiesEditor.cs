@@ -13,21 +13,29 @@ namespace Caltalix.Windows.UI.Support
     {
         private const string WindowTitle = "Properties";
 
-        private readonly PropertyGrid propertyGrid = new PropertyGrid();
         private IComponent selectedComponent;
+        private ResourceManager localRes;
+        private Workspace dataWorkspace;
+
+        private System.Windows.Forms.PropertyGrid propertyGrid;
 
         public ComponentPropertiesEditor()
         {
-            Name = WindowTitle;
-            Text = WindowTitle;
+            InitializeComponent();
             AllowClose = false;
-            propertyGrid.Dock = DockStyle.Fill;
-            propertyGrid.ToolbarVisible = false;
-            Controls.Add(propertyGrid);
         }
 
-        public ResourceManager LocalRes { get; set; }
-        public Workspace DataWorkspace { get; set; }
+        public ResourceManager LocalRes
+        {
+            get { return localRes; }
+            set { localRes = value; }
+        }
+
+        public Workspace DataWorkspace
+        {
+            get { return dataWorkspace; }
+            set { dataWorkspace = value; }
+        }
 
         public IComponent SelectedComponent
         {
@@ -62,6 +70,24 @@ namespace Caltalix.Windows.UI.Support
             }
             LoadProperty(null);
             Manager = manager;
+        }
+
+        private void InitializeComponent()
+        {
+            this.propertyGrid = new System.Windows.Forms.PropertyGrid();
+            this.SuspendLayout();
+            // 
+            // propertyGrid
+            // 
+            this.propertyGrid.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.propertyGrid.ToolbarVisible = false;
+            // 
+            // ComponentPropertiesEditor
+            // 
+            this.Controls.Add(this.propertyGrid);
+            this.Name = WindowTitle;
+            this.Text = WindowTitle;
+            this.ResumeLayout(false);
         }
     }
 
@@ -120,12 +146,5 @@ namespace Caltalix.Windows.UI.Support
                 set { scale.Maximum = value; }
             }
         }
-    }
-
-    // A component with a scale between a minimum and a maximum
-    public interface IScale
-    {
-        double Minimum { get; set; }
-        double Maximum { get; set; }
     }
 }

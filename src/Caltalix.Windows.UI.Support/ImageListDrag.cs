@@ -7,6 +7,12 @@ namespace Caltalix.Windows.UI.Support
     /// </summary>
     public class ImageListDrag
     {
-        public ImageList Imagelist { get; set; }
+        private ImageList imagelist;
+
+        public ImageList Imagelist
+        {
+            get { return imagelist; }
+            set { imagelist = value; }
+        }
     }
 }

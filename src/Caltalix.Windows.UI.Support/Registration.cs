@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
@@ -18,42 +17,21 @@ namespace Caltalix.Windows.UI.Support
 
         private static bool closeApplication;
 
-        private readonly Label lblStatus = new Label();
-        private readonly TextBox tbKey = new TextBox();
-        private readonly Button btnRegister = new Button();
-        private readonly Button btnEvaluate = new Button();
-        private readonly Button btnClose = new Button();
         private bool evaluate;
+        private bool failedToInitialize;
+        private bool isInTrialPeriod;
+        private bool showThisDialog;
+
+        private System.Windows.Forms.Label lblStatus;
+        private System.Windows.Forms.Label lblKey;
+        private System.Windows.Forms.TextBox tbKey;
+        private System.Windows.Forms.Button btnRegister;
+        private System.Windows.Forms.Button btnEvaluate;
+        private System.Windows.Forms.Button btnClose;
 
         public Registration()
         {
-            Text = "uC/Probe Registration";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterScreen;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowInTaskbar = false;
-            ClientSize = new Size(400, 150);
-            lblStatus.SetBounds(12, 12, 376, 36);
-            Label lblKey = new Label();
-            lblKey.Text = "Licence key:";
-            lblKey.SetBounds(12, 58, 80, 20);
-            tbKey.Name = "tbKey";
-            tbKey.SetBounds(95, 55, 293, 20);
-            btnRegister.Name = "btnRegister";
-            btnRegister.Text = "Register";
-            btnRegister.SetBounds(150, 110, 75, 27);
-            btnRegister.Click += btnRegister_Click;
-            btnEvaluate.Name = "btnEvaluate";
-            btnEvaluate.Text = "Evaluate";
-            btnEvaluate.SetBounds(231, 110, 75, 27);
-            btnEvaluate.Click += btnEvaluate_Click;
-            btnClose.Name = "btnClose";
-            btnClose.Text = "Close";
-            btnClose.DialogResult = DialogResult.Cancel;
-            btnClose.SetBounds(312, 110, 75, 27);
-            Controls.AddRange(new Control[] { lblStatus, lblKey, tbKey, btnRegister, btnEvaluate, btnClose });
-            CancelButton = btnClose;
+            InitializeComponent();
         }
 
         // Set when the application must close (no licence and no evaluation)
@@ -63,11 +41,21 @@ namespace Caltalix.Windows.UI.Support
             set { closeApplication = value; }
         }
 
-        public bool FailedToInitialize { get; private set; }
-        public bool IsInTrialPeriod { get; private set; }
+        public bool FailedToInitialize
+        {
+            get { return failedToInitialize; }
+        }
+
+        public bool IsInTrialPeriod
+        {
+            get { return isInTrialPeriod; }
+        }
 
         // Whether this copy is registered (no licence key has been accepted: there is no licence server)
-        public bool ShowThisDialog { get; private set; }
+        public bool ShowThisDialog
+        {
+            get { return showThisDialog; }
+        }
 
         public bool Evaluate
         {
@@ -92,7 +80,7 @@ namespace Caltalix.Windows.UI.Support
                     File.WriteAllText(filepath, trialStart.ToString("o", CultureInfo.InvariantCulture));
                 }
                 DateTime now = DateTime.UtcNow;
-                IsInTrialPeriod = trialStart <= now && now < trialStart + TrialLength;
+                isInTrialPeriod = trialStart <= now && now < trialStart + TrialLength;
                 int daysLeft = (int)Math.Ceiling((trialStart + TrialLength - now).TotalDays);
                 lblStatus.Text = IsInTrialPeriod
                     ? "This is a trial version: " + daysLeft + " day(s) of the trial period are left. Enter a licence key, or evaluate."
@@ -105,7 +93,7 @@ namespace Caltalix.Windows.UI.Support
                 {
                     throw;
                 }
-                FailedToInitialize = true;
+                failedToInitialize = true;
                 MessageBox.Show("The licence information could not be read or written: " + exception.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
@@ -128,6 +116,76 @@ namespace Caltalix.Windows.UI.Support
         {
             evaluate = true;
             Close();
+        }
+
+        private void InitializeComponent()
+        {
+            this.lblStatus = new System.Windows.Forms.Label();
+            this.lblKey = new System.Windows.Forms.Label();
+            this.tbKey = new System.Windows.Forms.TextBox();
+            this.btnRegister = new System.Windows.Forms.Button();
+            this.btnEvaluate = new System.Windows.Forms.Button();
+            this.btnClose = new System.Windows.Forms.Button();
+            this.SuspendLayout();
+            // 
+            // lblStatus
+            // 
+            this.lblStatus.Location = new System.Drawing.Point(12, 12);
+            this.lblStatus.Size = new System.Drawing.Size(376, 36);
+            // 
+            // lblKey
+            // 
+            this.lblKey.Location = new System.Drawing.Point(12, 58);
+            this.lblKey.Size = new System.Drawing.Size(80, 20);
+            this.lblKey.Text = "Licence key:";
+            // 
+            // tbKey
+            // 
+            this.tbKey.Location = new System.Drawing.Point(95, 55);
+            this.tbKey.Name = "tbKey";
+            this.tbKey.Size = new System.Drawing.Size(293, 20);
+            // 
+            // btnRegister
+            // 
+            this.btnRegister.Location = new System.Drawing.Point(150, 110);
+            this.btnRegister.Name = "btnRegister";
+            this.btnRegister.Size = new System.Drawing.Size(75, 27);
+            this.btnRegister.Text = "Register";
+            this.btnRegister.Click += new System.EventHandler(this.btnRegister_Click);
+            // 
+            // btnEvaluate
+            // 
+            this.btnEvaluate.Location = new System.Drawing.Point(231, 110);
+            this.btnEvaluate.Name = "btnEvaluate";
+            this.btnEvaluate.Size = new System.Drawing.Size(75, 27);
+            this.btnEvaluate.Text = "Evaluate";
+            this.btnEvaluate.Click += new System.EventHandler(this.btnEvaluate_Click);
+            // 
+            // btnClose
+            // 
+            this.btnClose.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.btnClose.Location = new System.Drawing.Point(312, 110);
+            this.btnClose.Name = "btnClose";
+            this.btnClose.Size = new System.Drawing.Size(75, 27);
+            this.btnClose.Text = "Close";
+            // 
+            // Registration
+            // 
+            this.CancelButton = this.btnClose;
+            this.ClientSize = new System.Drawing.Size(400, 150);
+            this.Controls.Add(this.lblStatus);
+            this.Controls.Add(this.lblKey);
+            this.Controls.Add(this.tbKey);
+            this.Controls.Add(this.btnRegister);
+            this.Controls.Add(this.btnEvaluate);
+            this.Controls.Add(this.btnClose);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.ShowInTaskbar = false;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+            this.Text = "uC/Probe Registration";
+            this.ResumeLayout(false);
         }
     }
 }

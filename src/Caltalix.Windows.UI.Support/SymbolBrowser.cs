@@ -18,53 +18,49 @@ namespace Caltalix.Windows.UI.Support
         private const string WindowTitle = "Symbol Browser";
         private const string FilterName = "Name mask";
 
-        private readonly ToolStrip toolStrip = new ToolStrip();
-        private readonly TextBox tbFilter = new TextBox();
-        private readonly Panel pnlFilter = new Panel();
-        private readonly TreeView symbolTree = new TreeView();
-        private readonly OpenFileDialog ofdSymbolFile = new OpenFileDialog();
         private List<Filter> filters = new List<Filter>();
         private bool checkingFromComponent;
         private Action<int> setProgressMax;
         private Action<int> setProgressValue;
+        private ResourceManager localRes;
+        private Workspace dataWorkspace;
+        private bool eventGenerated;
+
+        private System.Windows.Forms.ToolStrip tsSymbolFiles;
+        private System.Windows.Forms.ToolStripButton tsbutOpen;
+        private System.Windows.Forms.ToolStripButton tsbutRemove;
+        // The name mask: symbols whose names match are shown (* and ? as wildcards)
+        private System.Windows.Forms.Panel pnlFilter;
+        private System.Windows.Forms.Label lblFilter;
+        private System.Windows.Forms.TextBox tbFilter;
+        private System.Windows.Forms.Button btnApply;
+        private System.Windows.Forms.TreeView symbolTree;
+        private System.Windows.Forms.OpenFileDialog ofdSymbolFile;
 
         public SymbolBrowser()
         {
-            Name = WindowTitle;
-            Text = WindowTitle;
+            InitializeComponent();
             AllowClose = false;
-            ofdSymbolFile.Title = "Open Symbol File";
-            ofdSymbolFile.Filter = "ELF files (*.elf;*.out;*.axf)|*.elf;*.out;*.axf|All files|*.*";
-            toolStrip.Items.Add(new ToolStripButton("Open", null, delegate { OpenSymbolFile(); }));
-            toolStrip.Items.Add(new ToolStripButton("Remove", null, delegate { RemoveSelectedFile(); }));
-            // The name mask: symbols whose names match are shown (* and ? as wildcards)
-            Label lblFilter = new Label();
-            lblFilter.Text = "Filter:";
-            lblFilter.AutoSize = true;
-            lblFilter.Dock = DockStyle.Left;
-            Button btnApply = new Button();
-            btnApply.Text = "Apply";
-            btnApply.Dock = DockStyle.Right;
-            btnApply.Click += delegate { ApplyFilter(tbFilter.Text); };
-            tbFilter.Dock = DockStyle.Fill;
-            tbFilter.KeyUp += delegate(object sender, KeyEventArgs e) { if (e.KeyCode == Keys.Enter) ApplyFilter(tbFilter.Text); };
-            pnlFilter.Dock = DockStyle.Top;
-            pnlFilter.Height = tbFilter.PreferredHeight + 2;
-            pnlFilter.Controls.AddRange(new Control[] { tbFilter, btnApply, lblFilter });
-            symbolTree.Dock = DockStyle.Fill;
-            symbolTree.CheckBoxes = true;
-            symbolTree.HideSelection = false;
-            symbolTree.AfterCheck += symbolTree_AfterCheck;
-            Controls.Add(symbolTree);
-            Controls.Add(pnlFilter);
-            Controls.Add(toolStrip);
         }
 
-        public ResourceManager LocalRes { get; set; }
-        public Workspace DataWorkspace { get; set; }
+        public ResourceManager LocalRes
+        {
+            get { return localRes; }
+            set { localRes = value; }
+        }
+
+        public Workspace DataWorkspace
+        {
+            get { return dataWorkspace; }
+            set { dataWorkspace = value; }
+        }
 
         // Set when the browser itself caused a data screen's mouse event
-        public bool EventGenerated { get; set; }
+        public bool EventGenerated
+        {
+            get { return eventGenerated; }
+            set { eventGenerated = value; }
+        }
 
         public List<Filter> Filters
         {
@@ -80,7 +76,7 @@ namespace Caltalix.Windows.UI.Support
         // Read-only in run mode
         public void SetState(bool enabled)
         {
-            toolStrip.Enabled = enabled;
+            tsSymbolFiles.Enabled = enabled;
             pnlFilter.Enabled = enabled;
             symbolTree.Enabled = enabled;
         }
@@ -133,7 +129,7 @@ namespace Caltalix.Windows.UI.Support
                 Guid = new Guid(layout.SymbolBrowserGuid);
             }
             filters = layout.Filters ?? new List<Filter>();
-            Filter nameFilter = filters.Find(delegate(Filter f) { return f.Name == FilterName; });
+            Filter nameFilter = filters.Find(delegate(Filter filter) { return filter.Name == FilterName; });
             tbFilter.Text = nameFilter != null && nameFilter.Enabled ? nameFilter.Mask : string.Empty;
             Import(layout, layoutFilepath);
             Manager = manager;
@@ -208,7 +204,7 @@ namespace Caltalix.Windows.UI.Support
 
         private void ApplyFilter(string mask)
         {
-            Filter nameFilter = filters.Find(delegate(Filter f) { return f.Name == FilterName; });
+            Filter nameFilter = filters.Find(delegate(Filter filter) { return filter.Name == FilterName; });
             if (nameFilter == null)
             {
                 nameFilter = new Filter();
@@ -281,6 +277,30 @@ namespace Caltalix.Windows.UI.Support
             return found.Length > 0 ? found[0] : null;
         }
 
+        private void tsbutOpen_Click(object sender, EventArgs e)
+        {
+            OpenSymbolFile();
+        }
+
+        private void tsbutRemove_Click(object sender, EventArgs e)
+        {
+            RemoveSelectedFile();
+        }
+
+        private void btnApply_Click(object sender, EventArgs e)
+        {
+            ApplyFilter(tbFilter.Text);
+        }
+
+        // Enter in the name mask applies it as Apply does
+        private void tbFilter_KeyUp(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Enter)
+            {
+                ApplyFilter(tbFilter.Text);
+            }
+        }
+
         private void symbolTree_AfterCheck(object sender, TreeViewEventArgs e)
         {
             BrowserSymbol symbol = e.Node.Tag as BrowserSymbol;
@@ -307,6 +327,86 @@ namespace Caltalix.Windows.UI.Support
                 MdiWindow.RemoveSymbolsFromComponent(symbols);
             }
             checkingFromComponent = false;
+        }
+
+        private void InitializeComponent()
+        {
+            this.tsSymbolFiles = new System.Windows.Forms.ToolStrip();
+            this.tsbutOpen = new System.Windows.Forms.ToolStripButton();
+            this.tsbutRemove = new System.Windows.Forms.ToolStripButton();
+            this.pnlFilter = new System.Windows.Forms.Panel();
+            this.lblFilter = new System.Windows.Forms.Label();
+            this.tbFilter = new System.Windows.Forms.TextBox();
+            this.btnApply = new System.Windows.Forms.Button();
+            this.symbolTree = new System.Windows.Forms.TreeView();
+            this.ofdSymbolFile = new System.Windows.Forms.OpenFileDialog();
+            this.tsSymbolFiles.SuspendLayout();
+            this.pnlFilter.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // tsSymbolFiles
+            // 
+            this.tsSymbolFiles.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.tsbutOpen,
+            this.tsbutRemove});
+            // 
+            // tsbutOpen
+            // 
+            this.tsbutOpen.Text = "Open";
+            this.tsbutOpen.Click += new System.EventHandler(this.tsbutOpen_Click);
+            // 
+            // tsbutRemove
+            // 
+            this.tsbutRemove.Text = "Remove";
+            this.tsbutRemove.Click += new System.EventHandler(this.tsbutRemove_Click);
+            // 
+            // pnlFilter
+            // 
+            this.pnlFilter.Controls.Add(this.tbFilter);
+            this.pnlFilter.Controls.Add(this.btnApply);
+            this.pnlFilter.Controls.Add(this.lblFilter);
+            this.pnlFilter.Dock = System.Windows.Forms.DockStyle.Top;
+            this.pnlFilter.Height = this.tbFilter.PreferredHeight + 2;
+            // 
+            // lblFilter
+            // 
+            this.lblFilter.AutoSize = true;
+            this.lblFilter.Dock = System.Windows.Forms.DockStyle.Left;
+            this.lblFilter.Text = "Filter:";
+            // 
+            // tbFilter
+            // 
+            this.tbFilter.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.tbFilter.KeyUp += new System.Windows.Forms.KeyEventHandler(this.tbFilter_KeyUp);
+            // 
+            // btnApply
+            // 
+            this.btnApply.Dock = System.Windows.Forms.DockStyle.Right;
+            this.btnApply.Text = "Apply";
+            this.btnApply.Click += new System.EventHandler(this.btnApply_Click);
+            // 
+            // symbolTree
+            // 
+            this.symbolTree.CheckBoxes = true;
+            this.symbolTree.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.symbolTree.HideSelection = false;
+            this.symbolTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.symbolTree_AfterCheck);
+            // 
+            // ofdSymbolFile
+            // 
+            this.ofdSymbolFile.Filter = "ELF files (*.elf;*.out;*.axf)|*.elf;*.out;*.axf|All files|*.*";
+            this.ofdSymbolFile.Title = "Open Symbol File";
+            // 
+            // SymbolBrowser
+            // 
+            this.Controls.Add(this.symbolTree);
+            this.Controls.Add(this.pnlFilter);
+            this.Controls.Add(this.tsSymbolFiles);
+            this.Name = WindowTitle;
+            this.Text = WindowTitle;
+            this.tsSymbolFiles.ResumeLayout(false);
+            this.pnlFilter.ResumeLayout(false);
+            this.ResumeLayout(false);
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Drawing;
 using System.Windows.Forms;
 using Crownwood.DotNetMagic.Controls;
 using Caltalix.Windows.UCProbe.SharedData;
@@ -16,23 +15,13 @@ namespace Caltalix.Windows.UI.Support
         private const int DefaultWidth = 290;
         private const int DefaultHeight = 340;
 
-        private readonly RadioButton rbLittleEndian = new RadioButton();
-        private readonly RadioButton rbBigEndian = new RadioButton();
+        private System.Windows.Forms.GroupBox gbByteOrder;
+        private System.Windows.Forms.RadioButton rbLittleEndian;
+        private System.Windows.Forms.RadioButton rbBigEndian;
 
         public TargetOptions()
         {
-            Location = new Point(Global.PanelXLocation, Global.PanelYLocation);
-            Size = new Size(DefaultWidth, DefaultHeight);
-            GroupBox gbByteOrder = new GroupBox();
-            gbByteOrder.Text = "Byte order";
-            gbByteOrder.SetBounds(10, 5, 263, 80);
-            rbLittleEndian.Text = "Little endian (least significant byte first)";
-            rbLittleEndian.SetBounds(16, 22, 240, 20);
-            rbBigEndian.Text = "Big endian (most significant byte first)";
-            rbBigEndian.SetBounds(16, 48, 240, 20);
-            gbByteOrder.Controls.Add(rbLittleEndian);
-            gbByteOrder.Controls.Add(rbBigEndian);
-            Controls.Add(gbByteOrder);
+            InitializeComponent();
             rbBigEndian.Checked = Settings.Instance.TargetSettings.ByteOrder == ByteOrder.BigEndian;
             rbLittleEndian.Checked = !rbBigEndian.Checked;
         }
@@ -54,6 +43,43 @@ namespace Caltalix.Windows.UI.Support
         {
             Settings.Instance.TargetSettings.ByteOrder = rbBigEndian.Checked ? ByteOrder.BigEndian : ByteOrder.LittleEndian;
             return false;
+        }
+
+        private void InitializeComponent()
+        {
+            this.gbByteOrder = new System.Windows.Forms.GroupBox();
+            this.rbLittleEndian = new System.Windows.Forms.RadioButton();
+            this.rbBigEndian = new System.Windows.Forms.RadioButton();
+            this.gbByteOrder.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // gbByteOrder
+            // 
+            this.gbByteOrder.Controls.Add(this.rbLittleEndian);
+            this.gbByteOrder.Controls.Add(this.rbBigEndian);
+            this.gbByteOrder.Location = new System.Drawing.Point(10, 5);
+            this.gbByteOrder.Size = new System.Drawing.Size(263, 80);
+            this.gbByteOrder.Text = "Byte order";
+            // 
+            // rbLittleEndian
+            // 
+            this.rbLittleEndian.Location = new System.Drawing.Point(16, 22);
+            this.rbLittleEndian.Size = new System.Drawing.Size(240, 20);
+            this.rbLittleEndian.Text = "Little endian (least significant byte first)";
+            // 
+            // rbBigEndian
+            // 
+            this.rbBigEndian.Location = new System.Drawing.Point(16, 48);
+            this.rbBigEndian.Size = new System.Drawing.Size(240, 20);
+            this.rbBigEndian.Text = "Big endian (most significant byte first)";
+            // 
+            // TargetOptions
+            // 
+            this.Controls.Add(this.gbByteOrder);
+            this.Location = new System.Drawing.Point(Global.PanelXLocation, Global.PanelYLocation);
+            this.Size = new System.Drawing.Size(DefaultWidth, DefaultHeight);
+            this.gbByteOrder.ResumeLayout(false);
+            this.ResumeLayout(false);
         }
     }
 }

@@ -18,9 +18,12 @@ namespace Caltalix.Windows.UI.Support
         protected const int Border = 4;
         private const int MarkSize = 5;
 
+        private readonly int componentId;
+        private readonly string templateFilename;
         private readonly ComponentData data;
         private readonly VisualData visualData;
         private readonly MdiWindow dataScreen;
+        private bool runtimeUpdate;
         private bool showSizeMarks;
         private string caption = string.Empty;
         private MouseEventHandler mouseDown;
@@ -30,8 +33,8 @@ namespace Caltalix.Windows.UI.Support
 
         protected UCComponent(int componentId, string templateFilename, MdiWindow dataScreen)
         {
-            ComponentId = componentId;
-            TemplateFilename = templateFilename;
+            this.componentId = componentId;
+            this.templateFilename = templateFilename;
             this.dataScreen = dataScreen;
             data = new ComponentData(this);
             visualData = new VisualData(this);
@@ -41,15 +44,25 @@ namespace Caltalix.Windows.UI.Support
             BackColor = Color.White;
         }
 
-        public int ComponentId { get; private set; }
+        public int ComponentId
+        {
+            get { return componentId; }
+        }
 
-        public string TemplateFilename { get; private set; }
+        public string TemplateFilename
+        {
+            get { return templateFilename; }
+        }
 
         public ComponentData Data { get { return data; } }
 
         public VisualData VisualData { get { return visualData; } }
 
-        public bool RuntimeUpdate { get; set; }
+        public bool RuntimeUpdate
+        {
+            get { return runtimeUpdate; }
+            set { runtimeUpdate = value; }
+        }
 
         public bool ShowSizeMarks
         {
@@ -73,7 +86,7 @@ namespace Caltalix.Windows.UI.Support
 
         public string Symbols
         {
-            get { return string.Join(", ", data.InternalData.Symbols.ConvertAll(delegate(ComponentSymbol s) { return s.Name; }).ToArray()); }
+            get { return string.Join(", ", data.InternalData.Symbols.ConvertAll(delegate(ComponentSymbol symbol) { return symbol.Name; }).ToArray()); }
         }
 
         // The folder of the instrument templates, beside the executable
@@ -88,7 +101,7 @@ namespace Caltalix.Windows.UI.Support
             Location = serializableComponent.Location;
             Size = serializableComponent.Size;
             Caption = serializableComponent.Caption;
-            data.InternalData.Symbols = serializableComponent.Symbols.ConvertAll(delegate(ComponentSymbol s) { return s.Copy(data.Identifier); });
+            data.InternalData.Symbols = serializableComponent.Symbols.ConvertAll(delegate(ComponentSymbol symbol) { return symbol.Copy(data.Identifier); });
             data.NeedsSymbolRelinking = true;
         }
 
@@ -101,14 +114,29 @@ namespace Caltalix.Windows.UI.Support
         // Passes the mouse and keys of a child control on as the component's own.
         protected void HookChild(Control child)
         {
-            child.MouseDown += delegate(object sender, MouseEventArgs e) { OnMouseDown(Translate(child, e)); };
-            child.MouseUp += delegate(object sender, MouseEventArgs e) { OnMouseUp(Translate(child, e)); };
-            child.KeyUp += delegate(object sender, KeyEventArgs e) { OnKeyUp(e); };
+            child.MouseDown += new MouseEventHandler(this.child_MouseDown);
+            child.MouseUp += new MouseEventHandler(this.child_MouseUp);
+            child.KeyUp += new KeyEventHandler(this.child_KeyUp);
         }
 
-        private static MouseEventArgs Translate(Control child, MouseEventArgs e)
+        private void child_MouseDown(object sender, MouseEventArgs e)
         {
-            return new MouseEventArgs(e.Button, e.Clicks, e.X + child.Left, e.Y + child.Top, e.Delta);
+            OnMouseDown(Translate((Control)sender, e));
+        }
+
+        private void child_MouseUp(object sender, MouseEventArgs e)
+        {
+            OnMouseUp(Translate((Control)sender, e));
+        }
+
+        private void child_KeyUp(object sender, KeyEventArgs e)
+        {
+            OnKeyUp(e);
+        }
+
+        private static MouseEventArgs Translate(Control child, MouseEventArgs childMouseEventArgs)
+        {
+            return new MouseEventArgs(childMouseEventArgs.Button, childMouseEventArgs.Clicks, childMouseEventArgs.X + child.Left, childMouseEventArgs.Y + child.Top, childMouseEventArgs.Delta);
         }
 
         protected override void OnMouseDown(MouseEventArgs e)

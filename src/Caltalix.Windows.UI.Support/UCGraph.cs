@@ -36,13 +36,21 @@ namespace Caltalix.Windows.UI.Support
         public double Minimum
         {
             get { return minimum; }
-            set { minimum = value; Invalidate(); }
+            set
+            {
+                minimum = value;
+                Invalidate();
+            }
         }
 
         public double Maximum
         {
             get { return maximum; }
-            set { maximum = value; Invalidate(); }
+            set
+            {
+                maximum = value;
+                Invalidate();
+            }
         }
 
         public override void SaveProperties(SerializableComponent serializableComponent)
@@ -172,9 +180,58 @@ namespace Caltalix.Windows.UI.Support
         }
     }
 
-    public class UCAreaChart : UCGraph { public UCAreaChart(string t, MdiWindow w) : base(t, w) { } public UCAreaChart(SerializableComponent s, MdiWindow w) : base(s, w) { } }
-    public class UCSplineChart : UCGraph { public UCSplineChart(string t, MdiWindow w) : base(t, w) { } public UCSplineChart(SerializableComponent s, MdiWindow w) : base(s, w) { } }
-    public class UCLineChart : UCGraph { public UCLineChart(string t, MdiWindow w) : base(t, w) { } public UCLineChart(SerializableComponent s, MdiWindow w) : base(s, w) { } }
-    public class UCBarChart : UCGraph { public UCBarChart(string t, MdiWindow w) : base(t, w) { } public UCBarChart(SerializableComponent s, MdiWindow w) : base(s, w) { } }
-    public class UCTankChart : UCGraph { public UCTankChart(string t, MdiWindow w) : base(t, w) { } public UCTankChart(SerializableComponent s, MdiWindow w) : base(s, w) { } }
+    public class UCAreaChart : UCGraph
+    {
+        public UCAreaChart(string templateFilename, MdiWindow dataScreen) : base(templateFilename, dataScreen)
+        {
+        }
+
+        public UCAreaChart(SerializableComponent serializableComponent, MdiWindow dataScreen) : base(serializableComponent, dataScreen)
+        {
+        }
+    }
+
+    public class UCSplineChart : UCGraph
+    {
+        public UCSplineChart(string templateFilename, MdiWindow dataScreen) : base(templateFilename, dataScreen)
+        {
+        }
+
+        public UCSplineChart(SerializableComponent serializableComponent, MdiWindow dataScreen) : base(serializableComponent, dataScreen)
+        {
+        }
+    }
+
+    public class UCLineChart : UCGraph
+    {
+        public UCLineChart(string templateFilename, MdiWindow dataScreen) : base(templateFilename, dataScreen)
+        {
+        }
+
+        public UCLineChart(SerializableComponent serializableComponent, MdiWindow dataScreen) : base(serializableComponent, dataScreen)
+        {
+        }
+    }
+
+    public class UCBarChart : UCGraph
+    {
+        public UCBarChart(string templateFilename, MdiWindow dataScreen) : base(templateFilename, dataScreen)
+        {
+        }
+
+        public UCBarChart(SerializableComponent serializableComponent, MdiWindow dataScreen) : base(serializableComponent, dataScreen)
+        {
+        }
+    }
+
+    public class UCTankChart : UCGraph
+    {
+        public UCTankChart(string templateFilename, MdiWindow dataScreen) : base(templateFilename, dataScreen)
+        {
+        }
+
+        public UCTankChart(SerializableComponent serializableComponent, MdiWindow dataScreen) : base(serializableComponent, dataScreen)
+        {
+        }
+    }
 }

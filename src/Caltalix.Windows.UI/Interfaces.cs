@@ -48,4 +48,11 @@ namespace Caltalix.Windows.UI
     {
         void OnKeyUpHandler(KeyEventHandler handler);
     }
+
+    // A component with a scale between a minimum and a maximum
+    public interface IScale
+    {
+        double Minimum { get; set; }
+        double Maximum { get; set; }
+    }
 }

@@ -27,7 +27,7 @@ namespace Caltalix.Windows.UI
             List<BrowserSymbol> fileSymbols = symbolFiles.GetSymbols(symbolFilepath);
             foreach (ComponentSymbol symbol in symbols)
             {
-                BrowserSymbol found = fileSymbols.Find(delegate(BrowserSymbol s) { return s.Name == symbol.Name; });
+                BrowserSymbol found = fileSymbols.Find(delegate(BrowserSymbol fileSymbol) { return fileSymbol.Name == symbol.Name; });
                 if (found != null)
                 {
                     symbol.Address = found.Address;
@@ -38,7 +38,7 @@ namespace Caltalix.Windows.UI
 
         public bool DetermineIfSymbolExists(ComponentSymbol symbol)
         {
-            return symbolFiles.GetSymbols(symbol.Filepath).Exists(delegate(BrowserSymbol s) { return s.Name == symbol.Name; });
+            return symbolFiles.GetSymbols(symbol.Filepath).Exists(delegate(BrowserSymbol fileSymbol) { return fileSymbol.Name == symbol.Name; });
         }
     }
 }

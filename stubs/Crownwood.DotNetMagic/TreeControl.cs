@@ -6,11 +6,11 @@ using System.Windows.Forms;
 
 namespace Crownwood.DotNetMagic.Controls
 {
-    public enum TreeBorderStyle { None, Solid, Theme }
+    public enum TreeBorderStyle { None, Solid }
 
-    public enum Indicators { None, PlusMinus, SmartPlusMinus }
+    public enum Indicators { SmartPlusMinus = 2 }
 
-    public enum TreeControlStyles { Standard, Explorer, Group, List }
+    public enum TreeControlStyles { Standard }
 
     public delegate void LabelEditEventHandler(TreeControl tc, LabelEditEventArgs e);
 

@@ -10,7 +10,7 @@ namespace Divelements.SandRibbon
 {
     public enum LayoutDirection { Horizontal, Vertical }
 
-    public enum PopupAnimation { None, System }
+    public enum PopupAnimation { System }
 
     public class WidgetCollection : List<WidgetBase> { }
 
@@ -626,23 +626,14 @@ namespace Divelements.SandRibbon
 
 namespace Divelements.SandRibbon.Rendering
 {
-    public enum Office2007ColorScheme { Blue, Silver, Black }
+    public enum Office2007ColorScheme { Blue }
 
     public class RibbonColorTable
     {
-        internal Office2007ColorScheme Scheme;
-
+        // The blue scheme's
         public Color ButtonGroupBackground
         {
-            get
-            {
-                switch (Scheme)
-                {
-                    case Office2007ColorScheme.Silver: return Color.FromArgb(232, 235, 239);
-                    case Office2007ColorScheme.Black: return Color.FromArgb(200, 200, 200);
-                    default: return Color.FromArgb(218, 231, 245);
-                }
-            }
+            get { return Color.FromArgb(218, 231, 245); }
         }
     }
 
@@ -650,11 +641,7 @@ namespace Divelements.SandRibbon.Rendering
     {
         private readonly RibbonColorTable colorTable = new RibbonColorTable();
 
-        public Office2007ColorScheme ColorScheme
-        {
-            get { return colorTable.Scheme; }
-            set { colorTable.Scheme = value; }
-        }
+        public Office2007ColorScheme ColorScheme { get; set; }
 
         public RibbonColorTable ColorTable { get { return colorTable; } }
     }

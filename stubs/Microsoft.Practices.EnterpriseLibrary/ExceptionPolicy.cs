@@ -7,12 +7,10 @@ namespace Microsoft.Practices.EnterpriseLibrary.ExceptionHandling
 {
     public static class ExceptionPolicy
     {
-        public const string NotifyUser = "Notify User";
-
         // Returns whether the caller should rethrow the exception.
         public static bool HandleException(Exception exceptionToHandle, string policyName)
         {
-            if (policyName != NotifyUser)
+            if (policyName != "Notify User")
             {
                 throw new ArgumentException("No exception policy named " + policyName + ".", "policyName");
             }

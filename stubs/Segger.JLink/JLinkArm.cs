@@ -8,8 +8,7 @@ namespace Segger.JLink
     public static class JLinkArm
     {
         private static TargetLink link;
-
-        public static int Speed { get; private set; }
+        private static int speed;
 
         public static void Open()
         {
@@ -20,7 +19,7 @@ namespace Segger.JLink
         // kHz
         public static void SetSpeed(int speed)
         {
-            Speed = speed;
+            JLinkArm.speed = speed;
         }
 
         // The simulated target has nothing to reset; the probe checks that it answers.

@@ -9,38 +9,27 @@ using System.Xml;
 
 namespace TD.SandDock
 {
-    public enum ContainerDockLocation { Left, Right, Top, Bottom, Center }
+    public enum ContainerDockLocation { Right, Center }
 
     public enum WindowOpenMethod { OnScreen, OnScreenSelect, OnScreenActivate }
 
-    public enum DockSituation { None, Docked, Document, Floating }
+    public enum DockSituation { None, Docked, Document }
 
-    public enum DockControlCloseAction { HideOnly, RemoveControl }
+    // The default (0) hides the window and keeps it registered
+    public enum DockControlCloseAction { RemoveControl = 1 }
 
     public class DockingRules
     {
+        // Windows dock on the right or as documents in the centre whatever the rules say
         public DockingRules(bool allowDockSides, bool allowFloat, bool allowTab)
         {
-            AllowDockSides = allowDockSides;
-            AllowFloat = allowFloat;
-            AllowTab = allowTab;
         }
-
-        public bool AllowDockSides { get; private set; }
-        public bool AllowFloat { get; private set; }
-        public bool AllowTab { get; private set; }
     }
 
     public delegate void DockControlClosingEventHandler(object sender, DockControlClosingEventArgs e);
 
     public class DockControlClosingEventArgs : CancelEventArgs
     {
-        public DockControlClosingEventArgs(DockControl dockControl)
-        {
-            DockControl = dockControl;
-        }
-
-        public DockControl DockControl { get; private set; }
     }
 
     public class DockControl : UserControl
@@ -134,12 +123,12 @@ namespace TD.SandDock
         {
             if (OwnerContainer != null)
             {
-                DockControlClosingEventArgs e = new DockControlClosingEventArgs(this);
+                DockControlClosingEventArgs closingEventArgs = new DockControlClosingEventArgs();
                 if (Closing != null)
                 {
-                    Closing(this, e);
+                    Closing(this, closingEventArgs);
                 }
-                if (e.Cancel)
+                if (closingEventArgs.Cancel)
                 {
                     return;
                 }
@@ -230,19 +219,6 @@ namespace TD.SandDock
         public DockControl Selected
         {
             get { return Tabs.SelectedTab == null ? null : (DockControl)Tabs.SelectedTab.Tag; }
-        }
-
-        public List<DockControl> Controls
-        {
-            get
-            {
-                List<DockControl> controls = new List<DockControl>();
-                foreach (TabPage page in Tabs.TabPages)
-                {
-                    controls.Add((DockControl)page.Tag);
-                }
-                return controls;
-            }
         }
 
         public void Add(DockControl dockControl, bool select)
