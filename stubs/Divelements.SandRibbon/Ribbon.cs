@@ -630,7 +630,7 @@ namespace Divelements.SandRibbon.Rendering
 
     public class RibbonColorTable
     {
-        // The blue scheme's
+        // In the blue scheme, the one the program sets
         public Color ButtonGroupBackground
         {
             get { return Color.FromArgb(218, 231, 245); }
