@@ -39,6 +39,7 @@ namespace Caltalix.Windows.Communication
         private DateTime lastSlowQueue;
         private double roundTrip;
         private int requestDelay;
+        // Milliseconds to wait for an answer (worked out from the answers when automatic)
         private int waitTime;
         private bool automatic;
 
@@ -54,19 +55,6 @@ namespace Caltalix.Windows.Communication
         {
             get { return requestDelay; }
             set { requestDelay = value; }
-        }
-
-        // Milliseconds to wait for an answer (worked out from the answers when Automatic)
-        protected int WaitTime
-        {
-            get { return waitTime; }
-            set { waitTime = value; }
-        }
-
-        protected bool Automatic
-        {
-            get { return automatic; }
-            set { automatic = value; }
         }
 
         public void SetStatusMessageDelegate(StatusMessageDelegate messageDelegate)
@@ -195,11 +183,11 @@ namespace Caltalix.Windows.Communication
         private void ReadCommand(SymbolCommand command)
         {
             int length = Math.Min(Math.Max(command.Symbol.Size, 1), MaxValueLength);
-            int waitTime = Automatic ? (int)Math.Min(MaxAutomaticWaitTime, Math.Max(MinAutomaticWaitTime, 4 * roundTrip)) : WaitTime;
+            int timeout = automatic ? (int)Math.Min(MaxAutomaticWaitTime, Math.Max(MinAutomaticWaitTime, 4 * roundTrip)) : waitTime;
             Stopwatch stopwatch = Stopwatch.StartNew();
             try
             {
-                byte[] data = Read(command.Symbol.Address, length, waitTime);
+                byte[] data = Read(command.Symbol.Address, length, timeout);
                 roundTrip = roundTrip == 0 ? stopwatch.ElapsedMilliseconds : (3 * roundTrip + stopwatch.ElapsedMilliseconds) / 4;
                 command.SetValue(Decode(data, Settings.Instance.TargetSettings.ByteOrder));
                 Interlocked.Add(ref bytesRead, length);
@@ -217,7 +205,7 @@ namespace Caltalix.Windows.Communication
                 {
                     throw;
                 }
-                error = "No answer from the target within " + waitTime + " ms";
+                error = "No answer from the target within " + timeout + " ms";
                 SetConnected(false);
             }
         }
