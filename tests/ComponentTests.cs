@@ -27,6 +27,10 @@ namespace Caltalix.Tests
                 Assert.Equal(new Point(40, 40), tank.Location);
                 Assert.Same(workbook, mainWindow.PropertiesEditorRef.SelectedComponent);
 
+                // A file dragged onto the screen is no ribbon item: nothing is added
+                Ui.Call(screen, "MdiWindow_DragDrop", screen, new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { "/tmp/a.txt" }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                Assert.Equal(3, screen.Controls.Count);
+
                 Screens.Click(tank);
                 Assert.True(((IComponent)tank).ShowSizeMarks);
                 Assert.False(((IComponent)workbook).ShowSizeMarks);

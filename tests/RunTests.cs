@@ -110,6 +110,16 @@ namespace Caltalix.Tests
                 Assert.True(Ui.WaitFor(() => StatusText(mainWindow) == "No answer from the target within 200 ms", 3000));
                 Assert.Equal(0, gauge.Controls.OfType<IndicatorWidget>().Single().Instrument.Value);
                 PressStartStop(mainWindow);
+
+                // A target that takes longer than the automatic wait time: the wait grows, past the fixed one above
+                using (UdpClient silentTarget = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+                {
+                    Settings.Instance.CommSettings.CurrentTCPSettings.RemotePort = ((IPEndPoint)silentTarget.Client.LocalEndPoint).Port.ToString();
+                    Settings.Instance.CommSettings.AutomaticWaitTime = true;
+                    PressStartStop(mainWindow);
+                    Assert.True(Ui.WaitFor(() => StatusText(mainWindow).StartsWith("No answer") && int.Parse(StatusText(mainWindow).Split(' ')[6]) > 200, 3000));
+                    PressStartStop(mainWindow);
+                }
             });
         }
 

@@ -69,6 +69,17 @@ namespace Caltalix.Tests
             Assert.True(SymbolBrowser.IsShown(filters, "Level"));
             mask.Enabled = false;
             Assert.True(SymbolBrowser.IsShown(filters, "Speed"));
+
+            // A filter that hides what it matches leaves the other filters as they are
+            mask.Mask = "s*d";
+            mask.Enabled = true;
+            Filter hide = new Filter();
+            hide.Mask = "Level";
+            hide.Enabled = true;
+            hide.FilterOut = true;
+            filters.Add(hide);
+            Assert.True(SymbolBrowser.IsShown(filters, "Speed"));
+            Assert.False(SymbolBrowser.IsShown(filters, "Level"));
         }
 
         [Fact]

@@ -2,7 +2,9 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using Caltalix.Windows.UCProbe.SharedData;
 using Caltalix.Windows.UI;
@@ -91,6 +93,9 @@ namespace Caltalix.Tests
                 Node project = Screens.ExplorerNode(mainWindow, "New Project (0)");
                 Screens.ExplorerCommand(mainWindow, project, "tsmnuAddChildNode_Click");
                 Node folder = Screens.ExplorerNode(mainWindow, "New Project (0)\\New Node (1)");
+                Screens.ExplorerTree(mainWindow).SelectedNode = Screens.ExplorerNode(mainWindow, "New Project (0)\\Data Screen (0)");
+                ToolStripMenuItem enableItem = Ui.Field<ToolStripMenuItem>(mainWindow.WorkspaceExplorerRef, "disableToolStripMenuItem");
+                Ui.Call(mainWindow.WorkspaceExplorerRef, "tsmnuEnable_Click", enableItem, EventArgs.Empty);
 
                 // Export the project, as its node menu's Export does once a file is chosen
                 string exported = NewWorkspaceFile();
@@ -110,6 +115,11 @@ namespace Caltalix.Tests
                 IComponent led = Screens.Components(screen).Single();
                 Assert.IsType<UCLed2>(led);
                 Assert.Equal("Flag", led.Data.InternalData.Symbols.Single().Name);
+
+                // The screen was disabled when exported, and is still disabled
+                Screens.ExplorerTree(mainWindow).SelectedNode = imported.Nodes[0];
+                Ui.Call(mainWindow.WorkspaceExplorerRef, "cmnuWorkspaceExplorerNode_Opening", null, new System.ComponentModel.CancelEventArgs());
+                Assert.Equal("Enable", enableItem.Text);
             });
         }
 
@@ -147,6 +157,28 @@ namespace Caltalix.Tests
                 Ui.Call(mainWindow, "LoadLayout", damaged);
                 Assert.Contains(Ui.Messages, message => message.StartsWith("Error opening layout"));
                 Assert.Equal("Data Screen (0)", mainWindow.ActiveWindow.Text);
+
+                // A workspace whose layout, or whose data screen, holds an object of another kind is not read
+                string saved = BuildAndSave(mainWindow);
+                foreach (bool layout in new[] { true, false })
+                {
+                    string other = NewWorkspaceFile();
+                    File.Copy(saved, other);
+                    using (ZipArchive archive = ZipFile.Open(other, ZipArchiveMode.Update))
+                    {
+                        foreach (ZipArchiveEntry entry in archive.Entries.Where(entry => (entry.Name == "Main26351") == layout).ToList())
+                        {
+                            using (Stream stream = entry.Open())
+                            {
+                                stream.SetLength(0);
+                                new BinaryFormatter().Serialize(stream, new Version(1, 0));
+                            }
+                        }
+                    }
+                    Ui.Messages.Clear();
+                    Ui.Call(mainWindow, "LoadLayout", other);
+                    Assert.Contains(Ui.Messages, message => message.Contains("System.Version is not part of a workspace"));
+                }
             });
         }
 

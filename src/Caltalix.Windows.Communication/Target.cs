@@ -205,6 +205,10 @@ namespace Caltalix.Windows.Communication
                 {
                     throw;
                 }
+                if (exception is TimeoutException)
+                {
+                    roundTrip = (3 * roundTrip + stopwatch.ElapsedMilliseconds) / 4;
+                }
                 error = "No answer from the target within " + timeout + " ms";
                 SetConnected(false);
             }

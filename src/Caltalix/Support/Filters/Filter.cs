@@ -15,7 +15,7 @@ namespace Caltalix.Windows.UI.Support
         bool    atUnitLevel;                                            // Mask applied at the unit level?
         List<string> compiledUnits;                                       // List of units that have been compiled (if 'atUnitLevel' is true)
         [System.Runtime.Serialization.OptionalField()]
-        static bool filterOut;
+        bool    filterOut;
 
         #region Public interface
         public Filter()

@@ -1787,6 +1787,8 @@ namespace Caltalix.Windows.UI.Support
                 newInfo.LoadFromFile = value.LoadFromFile;
                 newInfo.Export = value.Export;
                 newInfo.ScreenFilename = value.ScreenFilename;
+                newInfo.ScreenEnable = value.ScreenEnable;
+                newInfo.LayoutFilepath = value.LayoutFilepath;
 
                 return newInfo;
             }

@@ -339,6 +339,10 @@ namespace Caltalix.Windows.UI.Support
 					break;
                 
                 case InstrumentComponentId:
+                    if (!typeof(UCInstrument).IsAssignableFrom(serializedComponent.ObjectType))
+                    {
+                        throw new SerializationException(serializedComponent.ObjectType + " is not an instrument");
+                    }
                     object [] args = new object[2] {serializedComponent, this};
                     newComponent = (Control)Activator.CreateInstance(serializedComponent.ObjectType, args);
                     break;
@@ -1421,7 +1425,7 @@ namespace Caltalix.Windows.UI.Support
 			{
 				MainWindow.ButtonItemInfo buttonItemInfo = new MainWindow.ButtonItemInfo();
 				buttonItemInfo = e.Data.GetData(buttonItemInfo.GetType()) as MainWindow.ButtonItemInfo;
-				if (buttonItemInfo.ComponentType != Global.Component.NonComponent)
+				if (buttonItemInfo != null && buttonItemInfo.ComponentType != Global.Component.NonComponent)
 				{
                     Point point         = PointToClient(new Point(e.X, e.Y));
 					Control newControl  = CreateComponent(buttonItemInfo.ComponentType, buttonItemInfo.TemplateFilename);
@@ -1949,6 +1953,7 @@ namespace Caltalix.Windows.UI.Support
             string dataScreenFilepath;
 			Stream openFileStream;
 			BinaryFormatter formatter = new BinaryFormatter();
+			formatter.Binder          = new LayoutBinder();
 
             dataScreenFilepath        = applicationPath + Path.DirectorySeparatorChar + dataScreenFilename;
             

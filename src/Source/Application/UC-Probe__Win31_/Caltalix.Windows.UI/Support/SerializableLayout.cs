@@ -164,6 +164,7 @@ namespace Caltalix.Windows.UI.Support
         {
             BinaryFormatter formatter = new BinaryFormatter();
             SerializableLayout resultObject;
+            formatter.Binder = new LayoutBinder();
             Stream stream;
             
             string currentLayoutFilepath;
