@@ -164,11 +164,11 @@ namespace Caltalix.Windows.UI.Support
         {
             BinaryFormatter formatter = new BinaryFormatter();
             SerializableLayout resultObject;
-            formatter.Binder = new LayoutBinder();
             Stream stream;
             
             string currentLayoutFilepath;
             
+            formatter.Binder = new LayoutBinder();
             layoutFilepath = zipFile.ArchiveFile;
             currentLayoutFilepath = Directory.GetParent(layoutFilepath).FullName + System.IO.Path.DirectorySeparatorChar;
             zipFile.ExtractToPath = currentLayoutFilepath;
