@@ -84,7 +84,7 @@ namespace Caltalix.Windows.UI.Support
         private Graphics                                    cursorGraphics;
         private Pen                                         cursorPen;
         private Bitmap                                      cursorBitmap;
-        private IntPtr                                      intPtr;
+        private IntPtr                                      cursorIconHandle;
 
         private int                                         lastXResolution;
         private int                                         lastYResolution;
@@ -101,7 +101,7 @@ namespace Caltalix.Windows.UI.Support
         private nsoftware.IPWorksZip.Zip zip1;
         private ToolStripMenuItem showGridToolStripMenuItem;
         private ToolStripSeparator tsFirst;
-        private ToolStripMenuItem sToolStripMenuItem;
+        private ToolStripMenuItem setBackgroundToolStripMenuItem;
         private ToolStripMenuItem defaultToolStripMenuItem;
         private ToolStripMenuItem chooseImageToolStripMenuItem;
         private OpenFileDialog openFileDialog1;
@@ -319,7 +319,7 @@ namespace Caltalix.Windows.UI.Support
         }
 
 
-		public void repaintthething()
+		public void RepaintScreen()
 		{
 			Refresh();
 		}
@@ -771,7 +771,7 @@ namespace Caltalix.Windows.UI.Support
 
         private void SelectComponents(MouseEventArgs e)
         {
-            Rectangle point;
+            Rectangle selection;
             Point startingPoint = new Point();
             Point endingPoint   = new Point();
 
@@ -800,8 +800,8 @@ namespace Caltalix.Windows.UI.Support
 
             }
 
-            point           = new Rectangle(startingPoint.X, startingPoint.Y, (endingPoint.X - startingPoint.X), (endingPoint.Y - startingPoint.Y));
-            selectedComponents    = GetSelectedComponents(point);
+            selection       = new Rectangle(startingPoint.X, startingPoint.Y, (endingPoint.X - startingPoint.X), (endingPoint.Y - startingPoint.Y));
+            selectedComponents    = GetSelectedComponents(selection);
 
             SetFocusBorders(selectedComponents, true);
             Invalidate();
@@ -823,20 +823,20 @@ namespace Caltalix.Windows.UI.Support
 
             foreach (IComponent component in selectedComponents)
             {
-                Point orig = new Point();
-                orig.X = component.VisualData.InternalControl.Left + change.X;
-                orig.Y = component.VisualData.InternalControl.Top + change.Y;
-                orig = SnapToGrid(orig);
+                Point newLocation = new Point();
+                newLocation.X = component.VisualData.InternalControl.Left + change.X;
+                newLocation.Y = component.VisualData.InternalControl.Top + change.Y;
+                newLocation = SnapToGrid(newLocation);
                 if (!copy)
                 {
-                    component.VisualData.InternalControl.Left = orig.X;
-                    component.VisualData.InternalControl.Top = orig.Y;
+                    component.VisualData.InternalControl.Left = newLocation.X;
+                    component.VisualData.InternalControl.Top = newLocation.Y;
                 }
                 else
                 {
                     Control newControl = component.Copy(shallowCopy);
                     copiedComponent = (IComponent)newControl;
-                    InitComponent(newControl, orig.X, orig.Y);
+                    InitComponent(newControl, newLocation.X, newLocation.Y);
                     Controls.Add(newControl);
                 }
             }
@@ -1227,7 +1227,7 @@ namespace Caltalix.Windows.UI.Support
             cursorGraphics                  = null;
             cursorPen                       = new Pen(SystemColors.ControlDarkDark, 2);
             cursorBitmap                    = null;
-            intPtr                          = IntPtr.Zero;
+            cursorIconHandle                = IntPtr.Zero;
 
             // Set up Update Timer
             tmrUpdateTimer.Interval         = UpdateRate;
@@ -1372,7 +1372,7 @@ namespace Caltalix.Windows.UI.Support
         {
             if (lastComponentWithFocus != null)
             {
-                IComponent component = (IComponent)lastComponentWithFocus;
+                IComponent component = lastComponentWithFocus;
                 component.Data.CheckSymbolsInBrowser(false);
             }
         }
@@ -1541,8 +1541,8 @@ namespace Caltalix.Windows.UI.Support
 		private void HookMouseEvents(IComponent newComponent)
 		{
 			IMousable pMouse = newComponent as IMousable;
-            pMouse.OnMouseDown(Component_MouseDown2);
-            pMouse.OnMouseUp(Component_MouseUp2);
+            pMouse.OnMouseDown(Component_MouseDown);
+            pMouse.OnMouseUp(Component_MouseUp);
 		}
 
 
@@ -1592,9 +1592,9 @@ namespace Caltalix.Windows.UI.Support
                 cursorBitmap.Dispose();
             }
 
-            if (intPtr != IntPtr.Zero)
+            if (cursorIconHandle != IntPtr.Zero)
             {
-                DestroyIcon(intPtr);
+                DestroyIcon(cursorIconHandle);
             }
 
             if (cursorGraphics != null)
@@ -1616,8 +1616,8 @@ namespace Caltalix.Windows.UI.Support
             Bitmap selectionBitmap = new Bitmap(maxRight - minLeft, maxTop - minTop);
             foreach (IComponent component in selectedComponents)
             {
-                Point poi = new Point(component.VisualData.InternalControl.Left - minLeft, component.VisualData.InternalControl.Top - minTop);
-                component.VisualData.InternalControl.DrawToBitmap(selectionBitmap, new Rectangle(poi, component.VisualData.InternalControl.Size));
+                Point location = new Point(component.VisualData.InternalControl.Left - minLeft, component.VisualData.InternalControl.Top - minTop);
+                component.VisualData.InternalControl.DrawToBitmap(selectionBitmap, new Rectangle(location, component.VisualData.InternalControl.Size));
             }
 
             return selectionBitmap;
@@ -1641,8 +1641,8 @@ namespace Caltalix.Windows.UI.Support
             cursorGraphics.DrawRectangle(cursorPen, 0, 0, cursorBitmap.Width, cursorBitmap.Height);
 
             cursorBitmap.MakeTransparent(BackColor);
-            intPtr = cursorBitmap.GetHicon();
-            Cursor = new Cursor(intPtr);
+            cursorIconHandle = cursorBitmap.GetHicon();
+            Cursor = new Cursor(cursorIconHandle);
             Cursor.Show();
         }
 
@@ -1692,7 +1692,7 @@ namespace Caltalix.Windows.UI.Support
         }
 
 
-        private void Component_MouseDown2(object sender, MouseEventArgs e)
+        private void Component_MouseDown(object sender, MouseEventArgs e)
         {
             IComponent selectedComponent = sender as IComponent;
             
@@ -1709,7 +1709,7 @@ namespace Caltalix.Windows.UI.Support
         }
 
 
-        private void Component_MouseUp2(object sender, MouseEventArgs e)
+        private void Component_MouseUp(object sender, MouseEventArgs e)
         {
             IComponent selectedComponent = sender as IComponent;
 
@@ -1760,8 +1760,8 @@ namespace Caltalix.Windows.UI.Support
             Point final;
             Point cursorPosition     = Cursor.Position;
             change                  = new Point(cursorPosition.X - centeredMousePosition.X, cursorPosition.Y - centeredMousePosition.Y);
-            Point clientOld         = PointToClient(cursorPosition);
-            final                   = new Point(clientOld.X - selectedComponent.VisualData.InternalControl.Width / 2, clientOld.Y - selectedComponent.VisualData.InternalControl.Height/2);
+            Point clientCursorPosition = PointToClient(cursorPosition);
+            final                   = new Point(clientCursorPosition.X - selectedComponent.VisualData.InternalControl.Width / 2, clientCursorPosition.Y - selectedComponent.VisualData.InternalControl.Height/2);
             return final;
         }
 
@@ -1769,19 +1769,19 @@ namespace Caltalix.Windows.UI.Support
         private Point SnapToGrid(Point currentPoint)
         {
 
-            int result,resultY,squareSize;
+            int resultX,resultY,squareSize;
             Point newPoint = currentPoint;
             DrawScreenGuidelines();
 
            if (Settings.Instance.EnvironmentSettings.GridOptions.SnapToGrid)
            {
                squareSize = Settings.Instance.EnvironmentSettings.GridOptions.Spacing;
-               result  =(int)((Math.Round((decimal)currentPoint.X/(decimal)squareSize)) * squareSize);
-               resultY = (int)((Math.Round((decimal) currentPoint.Y / (decimal)squareSize)) * squareSize);
+               resultX  =(int)((Math.Round((decimal)currentPoint.X/squareSize)) * squareSize);
+               resultY = (int)((Math.Round((decimal) currentPoint.Y / squareSize)) * squareSize);
 
-               if (result < 0)
+               if (resultX < 0)
                {
-                   result = 0;
+                   resultX = 0;
                }
 
                if (resultY < 0)
@@ -1789,7 +1789,7 @@ namespace Caltalix.Windows.UI.Support
                    resultY = 0;
                }
 
-               newPoint = new Point(result, resultY);
+               newPoint = new Point(resultX, resultY);
            }
             
            return newPoint;
@@ -1918,7 +1918,7 @@ namespace Caltalix.Windows.UI.Support
 		{
 			try
 			{
-				IComponent focusedComponent = (IComponent)lastComponentWithFocus;
+				IComponent focusedComponent = lastComponentWithFocus;
 				if (focusedComponent != null)
 				{
 					focusedComponent.RemoveSymbols(symbols);
@@ -2270,7 +2270,7 @@ namespace Caltalix.Windows.UI.Support
             this.tsmnuEnableSymbols = new System.Windows.Forms.ToolStripMenuItem();
             this.tsFirst = new System.Windows.Forms.ToolStripSeparator();
             this.showGridToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.sToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.setBackgroundToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.defaultToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.chooseImageToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.zip1 = new nsoftware.IPWorksZip.Zip(this.components);
@@ -2289,7 +2289,7 @@ namespace Caltalix.Windows.UI.Support
             this.tsmnuEnableSymbols,
             this.tsFirst,
             this.showGridToolStripMenuItem,
-            this.sToolStripMenuItem});
+            this.setBackgroundToolStripMenuItem});
             this.cmnuOptions.Name = "cmnuOptions";
             this.cmnuOptions.Size = new System.Drawing.Size(162, 76);
             this.cmnuOptions.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.cmnuOptions_ItemClicked);
@@ -2314,16 +2314,16 @@ namespace Caltalix.Windows.UI.Support
             this.showGridToolStripMenuItem.Size = new System.Drawing.Size(161, 22);
             this.showGridToolStripMenuItem.Text = "Show Grid";
             // 
-            // sToolStripMenuItem
+            // setBackgroundToolStripMenuItem
             // 
-            this.sToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.setBackgroundToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.defaultToolStripMenuItem,
             this.chooseImageToolStripMenuItem});
-            this.sToolStripMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("sToolStripMenuItem.Image")));
-            this.sToolStripMenuItem.Name = "sToolStripMenuItem";
-            this.sToolStripMenuItem.Size = new System.Drawing.Size(161, 22);
-            this.sToolStripMenuItem.Text = "Set Background";
-            this.sToolStripMenuItem.Visible = false;
+            this.setBackgroundToolStripMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("setBackgroundToolStripMenuItem.Image")));
+            this.setBackgroundToolStripMenuItem.Name = "setBackgroundToolStripMenuItem";
+            this.setBackgroundToolStripMenuItem.Size = new System.Drawing.Size(161, 22);
+            this.setBackgroundToolStripMenuItem.Text = "Set Background";
+            this.setBackgroundToolStripMenuItem.Visible = false;
             // 
             // defaultToolStripMenuItem
             // 
