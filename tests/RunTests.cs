@@ -46,7 +46,7 @@ namespace Caltalix.Tests
 
         private static void PressStartStop(MainWindow mainWindow)
         {
-            Ui.Call(mainWindow, "rbbStartStop_Click", Ui.Field<Divelements.SandRibbon.Button>(mainWindow, "button1"), EventArgs.Empty);
+            Ui.Call(mainWindow, "rbbStartStop_Click", Ui.Field<Divelements.SandRibbon.Button>(mainWindow, "rbbStartStop"), EventArgs.Empty);
         }
 
         private static string StatusText(MainWindow mainWindow)

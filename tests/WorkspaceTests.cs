@@ -192,13 +192,13 @@ namespace Caltalix.Tests
                 Assert.Equal("Kernel and Application", mainWindow.ActiveWindow.Text);
                 IndicatorWidget dial = mainWindow.ActiveWindow.Controls[0].Controls.OfType<IndicatorWidget>().Single();
 
-                Ui.Call(mainWindow, "rbbStartStop_Click", Ui.Field<Divelements.SandRibbon.Button>(mainWindow, "button1"), EventArgs.Empty);
+                Ui.Call(mainWindow, "rbbStartStop_Click", Ui.Field<Divelements.SandRibbon.Button>(mainWindow, "rbbStartStop"), EventArgs.Empty);
                 Process simulation = Ui.Field<Process>(mainWindow, "simulationProcess");
                 Assert.False(simulation.HasExited);
                 double first = double.NaN;
                 Assert.True(Ui.WaitFor(() => dial.Instrument.Value != 0 && (double.IsNaN(first) ? (first = dial.Instrument.Value) != first : dial.Instrument.Value != first), 8000));
 
-                Ui.Call(mainWindow, "rbbStartStop_Click", Ui.Field<Divelements.SandRibbon.Button>(mainWindow, "button1"), EventArgs.Empty);
+                Ui.Call(mainWindow, "rbbStartStop_Click", Ui.Field<Divelements.SandRibbon.Button>(mainWindow, "rbbStartStop"), EventArgs.Empty);
                 Assert.True(simulation.WaitForExit(3000));
             });
         }

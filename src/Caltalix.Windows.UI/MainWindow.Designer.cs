@@ -12,7 +12,7 @@ namespace Caltalix.Windows.UI
             Divelements.SandRibbon.StatusBarStrip statusBarStrip1;
             Divelements.SandRibbon.Rendering.RibbonRenderer ribbonRenderer1 = new Divelements.SandRibbon.Rendering.RibbonRenderer();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainWindow));
-            this.sbMessage1 = new Divelements.SandRibbon.Label();
+            this.sbMainMessage = new Divelements.SandRibbon.Label();
             this.sbCommMessage = new Divelements.SandRibbon.Label();
             this.sbSpecificMessage = new Divelements.SandRibbon.Label();
             this.pbStatusProgressBar = new Divelements.SandRibbon.ProgressBar();
@@ -44,7 +44,7 @@ namespace Caltalix.Windows.UI
             this.rbbNumeric4 = new Divelements.SandRibbon.Button();
             this.rbbNumeric5 = new Divelements.SandRibbon.Button();
             this.rbtMeters = new Divelements.SandRibbon.RibbonTab();
-            this.ribbonChunk1 = new Divelements.SandRibbon.RibbonChunk();
+            this.rbcMeters = new Divelements.SandRibbon.RibbonChunk();
             this.rbbMeter1 = new Divelements.SandRibbon.Button();
             this.rbbMeter2 = new Divelements.SandRibbon.Button();
             this.rbbMeter3 = new Divelements.SandRibbon.Button();
@@ -92,7 +92,7 @@ namespace Caltalix.Windows.UI
             this.rbbLed6 = new Divelements.SandRibbon.Button();
             this.rbbLed7 = new Divelements.SandRibbon.Button();
             this.rbtDials = new Divelements.SandRibbon.RibbonTab();
-            this.ribbonChunk2 = new Divelements.SandRibbon.RibbonChunk();
+            this.rbcDials = new Divelements.SandRibbon.RibbonChunk();
             this.rbbDial1 = new Divelements.SandRibbon.Button();
             this.rbbDial2 = new Divelements.SandRibbon.Button();
             this.rbbDial3 = new Divelements.SandRibbon.Button();
@@ -100,7 +100,7 @@ namespace Caltalix.Windows.UI
             this.rbbDial5 = new Divelements.SandRibbon.Button();
             this.rbbDial6 = new Divelements.SandRibbon.Button();
             this.rbtLevels = new Divelements.SandRibbon.RibbonTab();
-            this.ribbonChunk3 = new Divelements.SandRibbon.RibbonChunk();
+            this.rbcLevels = new Divelements.SandRibbon.RibbonChunk();
             this.rbbLevel1 = new Divelements.SandRibbon.Button();
             this.rbbLevel2 = new Divelements.SandRibbon.Button();
             this.rbbLevel3 = new Divelements.SandRibbon.Button();
@@ -109,7 +109,7 @@ namespace Caltalix.Windows.UI
             this.rbbLevel6 = new Divelements.SandRibbon.Button();
             this.rbbLevel7 = new Divelements.SandRibbon.Button();
             this.quickAccessToolBar1 = new Divelements.SandRibbon.QuickAccessToolBar();
-            this.button1 = new Divelements.SandRibbon.Button();
+            this.rbbStartStop = new Divelements.SandRibbon.Button();
             this.statusBar1 = new Divelements.SandRibbon.StatusBar();
             this.sdmDockManager = new TD.SandDock.SandDockManager();
             this.pnlMainPanel = new System.Windows.Forms.Panel();
@@ -124,15 +124,15 @@ namespace Caltalix.Windows.UI
             // statusBarStrip1
             // 
             statusBarStrip1.Items.AddRange(new Divelements.SandRibbon.WidgetBase[] {
-            this.sbMessage1,
+            this.sbMainMessage,
             this.sbCommMessage,
             this.sbSpecificMessage,
             this.pbStatusProgressBar});
             // 
-            // sbMessage1
+            // sbMainMessage
             // 
-            this.sbMessage1.Text = "Ready";
-            this.sbMessage1.TextSpace = 200;
+            this.sbMainMessage.Text = "Ready";
+            this.sbMainMessage.TextSpace = 200;
             // 
             // sbCommMessage
             // 
@@ -344,7 +344,7 @@ namespace Caltalix.Windows.UI
             // rbtMeters
             // 
             this.rbtMeters.Chunks.AddRange(new Divelements.SandRibbon.WidgetBase[] {
-            this.ribbonChunk1});
+            this.rbcMeters});
             this.rbtMeters.Location = new System.Drawing.Point(1, 50);
             this.rbtMeters.Manager = this.rbOfficeManager;
             this.rbtMeters.Name = "rbtMeters";
@@ -353,14 +353,14 @@ namespace Caltalix.Windows.UI
             this.rbtMeters.Text = "Meters";
             this.rbtMeters.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Toolbar_MouseDown);
             // 
-            // ribbonChunk1
+            // rbcMeters
             // 
-            this.ribbonChunk1.Items.AddRange(new Divelements.SandRibbon.WidgetBase[] {
+            this.rbcMeters.Items.AddRange(new Divelements.SandRibbon.WidgetBase[] {
             this.rbbMeter1,
             this.rbbMeter2,
             this.rbbMeter3,
             this.rbbMeter4});
-            this.ribbonChunk1.Text = "Meter Controls";
+            this.rbcMeters.Text = "Meter Controls";
             // 
             // rbbMeter1
             // 
@@ -634,7 +634,7 @@ namespace Caltalix.Windows.UI
             // rbtDials
             // 
             this.rbtDials.Chunks.AddRange(new Divelements.SandRibbon.WidgetBase[] {
-            this.ribbonChunk2});
+            this.rbcDials});
             this.rbtDials.Location = new System.Drawing.Point(1, 50);
             this.rbtDials.Manager = this.rbOfficeManager;
             this.rbtDials.Name = "rbtDials";
@@ -643,16 +643,16 @@ namespace Caltalix.Windows.UI
             this.rbtDials.Text = "Dials";
             this.rbtDials.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Toolbar_MouseDown);
             // 
-            // ribbonChunk2
+            // rbcDials
             // 
-            this.ribbonChunk2.Items.AddRange(new Divelements.SandRibbon.WidgetBase[] {
+            this.rbcDials.Items.AddRange(new Divelements.SandRibbon.WidgetBase[] {
             this.rbbDial1,
             this.rbbDial2,
             this.rbbDial3,
             this.rbbDial4,
             this.rbbDial5,
             this.rbbDial6});
-            this.ribbonChunk2.Text = "Dial Controls";
+            this.rbcDials.Text = "Dial Controls";
             // 
             // rbbDial1
             // 
@@ -681,7 +681,7 @@ namespace Caltalix.Windows.UI
             // rbtLevels
             // 
             this.rbtLevels.Chunks.AddRange(new Divelements.SandRibbon.WidgetBase[] {
-            this.ribbonChunk3});
+            this.rbcLevels});
             this.rbtLevels.Location = new System.Drawing.Point(1, 50);
             this.rbtLevels.Manager = this.rbOfficeManager;
             this.rbtLevels.Name = "rbtLevels";
@@ -690,9 +690,9 @@ namespace Caltalix.Windows.UI
             this.rbtLevels.Text = "Levels";
             this.rbtLevels.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Toolbar_MouseDown);
             // 
-            // ribbonChunk3
+            // rbcLevels
             // 
-            this.ribbonChunk3.Items.AddRange(new Divelements.SandRibbon.WidgetBase[] {
+            this.rbcLevels.Items.AddRange(new Divelements.SandRibbon.WidgetBase[] {
             this.rbbLevel1,
             this.rbbLevel2,
             this.rbbLevel3,
@@ -700,7 +700,7 @@ namespace Caltalix.Windows.UI
             this.rbbLevel5,
             this.rbbLevel6,
             this.rbbLevel7});
-            this.ribbonChunk3.Text = "Level Controls";
+            this.rbcLevels.Text = "Level Controls";
             // 
             // rbbLevel1
             // 
@@ -733,12 +733,12 @@ namespace Caltalix.Windows.UI
             // quickAccessToolBar1
             // 
             this.quickAccessToolBar1.Items.AddRange(new Divelements.SandRibbon.WidgetBase[] {
-            this.button1});
+            this.rbbStartStop});
             // 
-            // button1
+            // rbbStartStop
             // 
-            this.button1.Image = ((System.Drawing.Image)(resources.GetObject("button1.Image")));
-            this.button1.Activate += new System.EventHandler(this.rbbStartStop_Click);
+            this.rbbStartStop.Image = ((System.Drawing.Image)(resources.GetObject("rbbStartStop.Image")));
+            this.rbbStartStop.Activate += new System.EventHandler(this.rbbStartStop_Click);
             // 
             // statusBar1
             // 
@@ -829,7 +829,7 @@ namespace Caltalix.Windows.UI
         private Divelements.SandRibbon.Button rbbNumeric3;
         private Divelements.SandRibbon.Button rbbNumeric4;
         private Divelements.SandRibbon.RibbonTab rbtMeters;
-        private Divelements.SandRibbon.RibbonChunk ribbonChunk1;
+        private Divelements.SandRibbon.RibbonChunk rbcMeters;
         private Divelements.SandRibbon.Button rbbMeter1;
         private Divelements.SandRibbon.Button rbbMeter2;
         private Divelements.SandRibbon.Button rbbMeter3;
@@ -861,7 +861,7 @@ namespace Caltalix.Windows.UI
         private System.Windows.Forms.ImageList imgToolbarIcons;
         private System.Windows.Forms.OpenFileDialog ofdLoadFile;
         private System.Windows.Forms.SaveFileDialog ofdSaveFile;
-        private Divelements.SandRibbon.Label sbMessage1;
+        private Divelements.SandRibbon.Label sbMainMessage;
         private Divelements.SandRibbon.Label sbCommMessage;
         private Divelements.SandRibbon.Label sbSpecificMessage;
         private Divelements.SandRibbon.ProgressBar pbStatusProgressBar;
@@ -885,7 +885,7 @@ namespace Caltalix.Windows.UI
         private Divelements.SandRibbon.Button rbbLed6;
         private Divelements.SandRibbon.Button rbbLed7;
         private Divelements.SandRibbon.RibbonTab rbtDials;
-        private Divelements.SandRibbon.RibbonChunk ribbonChunk2;
+        private Divelements.SandRibbon.RibbonChunk rbcDials;
         private Divelements.SandRibbon.Button rbbDial1;
         private Divelements.SandRibbon.Button rbbDial2;
         private Divelements.SandRibbon.Button rbbDial3;
@@ -893,7 +893,7 @@ namespace Caltalix.Windows.UI
         private Divelements.SandRibbon.Button rbbDial5;
         private Divelements.SandRibbon.Button rbbDial6;
         private Divelements.SandRibbon.RibbonTab rbtLevels;
-        private Divelements.SandRibbon.RibbonChunk ribbonChunk3;
+        private Divelements.SandRibbon.RibbonChunk rbcLevels;
         private Divelements.SandRibbon.Button rbbLevel1;
         private Divelements.SandRibbon.Button rbbLevel2;
         private Divelements.SandRibbon.Button rbbLevel3;
@@ -910,6 +910,6 @@ namespace Caltalix.Windows.UI
         private TD.SandBar.MenuButtonItem mnuRecentWorkspaces;
         private Divelements.SandRibbon.MainMenuItem mnuiAbout;
         private Divelements.SandRibbon.Button rbbArtificialHorizon;
-        private Divelements.SandRibbon.Button button1;
+        private Divelements.SandRibbon.Button rbbStartStop;
     }
 }

@@ -845,15 +845,15 @@ namespace Caltalix.Windows.UI
         // ------------------------------------------------------------------------------
         private void MainWindow_FormClosing(object sender, FormClosingEventArgs e)
         {
-            DialogResult passWordMsgBoxResult;
+            DialogResult saveMsgBoxResult;
 
-            passWordMsgBoxResult = DisplaySaveBeforeExitMessage();
+            saveMsgBoxResult = DisplaySaveBeforeExitMessage();
 
-            if (passWordMsgBoxResult == DialogResult.Yes)
+            if (saveMsgBoxResult == DialogResult.Yes)
             {
                 mnuiSave_Activate(sender, e);
             }
-            else if (passWordMsgBoxResult == DialogResult.Cancel)                           // "Cancel" equals cancel the exit
+            else if (saveMsgBoxResult == DialogResult.Cancel)                           // "Cancel" equals cancel the exit
             {
                 e.Cancel = true;
             }
@@ -1544,7 +1544,7 @@ namespace Caltalix.Windows.UI
 
             if (lastActiveWindow != null && lastActiveWindow.IsOpen == true)                      // if there's an active window
             {
-                wdwLocation = lastActiveWindow.PointToScreen( new Point(lastActiveWindow.Location.X - 8, lastActiveWindow.Location.Y - 34) );   // get its location
+                wdwLocation = lastActiveWindow.PointToScreen( new Point(lastActiveWindow.Location.X - WindowXGap, lastActiveWindow.Location.Y - WindowYGap) );   // get its location
                 dropIsInWidthBorders = (dropLocation.X >= wdwLocation.X) && (dropLocation.X <= (wdwLocation.X + lastActiveWindow.Width));      // check if it is in width borders
                 dropIsInHeightBorders = (dropLocation.Y >= wdwLocation.Y) && (dropLocation.Y <= (wdwLocation.Y + lastActiveWindow.Height));     // check if it is in height borders
 
@@ -2362,16 +2362,16 @@ namespace Caltalix.Windows.UI
 
         private void mnuiNew_Activate(object sender, EventArgs e)
         {
-            DialogResult passWordMsgBoxResult;
+            DialogResult saveMsgBoxResult;
 
-            passWordMsgBoxResult = DisplaySaveBeforeExitMessage();
+            saveMsgBoxResult = DisplaySaveBeforeExitMessage();
 
-            if (passWordMsgBoxResult == DialogResult.Yes)
+            if (saveMsgBoxResult == DialogResult.Yes)
             {
                 mnuiSave_Activate(sender, e);
                 NewWorkspace();
             }
-            else if (passWordMsgBoxResult == DialogResult.No)
+            else if (saveMsgBoxResult == DialogResult.No)
             {
                 NewWorkspace();
             }
@@ -2430,21 +2430,21 @@ namespace Caltalix.Windows.UI
         private bool LoadLayoutDialog(out string layoutFilepath)
         {
             DialogResult result;
-            DialogResult passWordMsgBoxResult;
+            DialogResult saveMsgBoxResult;
 
             bool successful = false;
             ofdLoadFile.FileName = "";
             layoutFilepath = "";
             ofdLoadFile.Filter = LayoutFileFormat;
 
-            passWordMsgBoxResult = DisplaySaveBeforeExitMessage();
+            saveMsgBoxResult = DisplaySaveBeforeExitMessage();
 
-            if (passWordMsgBoxResult == DialogResult.Yes)
+            if (saveMsgBoxResult == DialogResult.Yes)
             {
                 mnuiSave_Activate(this, null);                 // save before exit
             }
 
-            if (passWordMsgBoxResult != DialogResult.Cancel)                           // if there's a current project setup loaded
+            if (saveMsgBoxResult != DialogResult.Cancel)                           // if there's a current project setup loaded
             {
                 result = ofdLoadFile.ShowDialog();                                      // display dialog
                 if (result == DialogResult.OK)                                          // If "OK" was pressed
@@ -2597,7 +2597,7 @@ namespace Caltalix.Windows.UI
             recentWorkspaces = Caltalix.Windows.UCProbe.SharedData.Settings.Instance.RecentWorkspaces.RecentWorkspaces;
             ii               = 1; // start at 1st index
 
-            (sender as MenuButtonItem).Items.Clear();
+            menuButton.Items.Clear();
 
             // Display most recent 'n' workspaces
             if (recentWorkspaces.Count > 0)
@@ -2610,7 +2610,7 @@ namespace Caltalix.Windows.UI
                     menuButton.Items.Add(ii.ToString() + "  " + smallerWorkspaceName);
 
                     menuButton.Items[menuButton.Items.Count - 1].Tag       = recentWorkspace; // saved full path as tag
-                    menuButton.Items[menuButton.Items.Count - 1].Activate += new EventHandler(MainWindow_Activate);
+                    menuButton.Items[menuButton.Items.Count - 1].Activate += new EventHandler(RecentWorkspaceItem_Activate);
                     ii++;
                 }
             }
@@ -2621,13 +2621,13 @@ namespace Caltalix.Windows.UI
         } // RecentWorkspaces BeforePopup event
         #endregion
         #region - Menu Item clicked event -
-        private void MainWindow_Activate(object sender, EventArgs e)
+        private void RecentWorkspaceItem_Activate(object sender, EventArgs e)
         {
             MenuButtonItem item = sender as MenuButtonItem;
 
             RecentWorkspaceSelected(item.Tag as string);
 
-        } // ToolbarItem_Activate event
+        } // RecentWorkspaceItem_Activate event
         #endregion
         #region - RecentWorkspaceSelected -
         private void RecentWorkspaceSelected(string recentWorkspace)
@@ -3254,7 +3254,7 @@ namespace Caltalix.Windows.UI
 
         public void SetStatusBarMainMessage(string message)
         {
-            sbMessage1.Text                             = message;
+            sbMainMessage.Text                          = message;
         }
 
         public void SetProgressBarMax(int maxValue)
@@ -3273,7 +3273,7 @@ namespace Caltalix.Windows.UI
         {
             this.message = message;
 
-            this.Invoke(new MethodInvoker(UpdateStatusBarSpecifMessage));
+            this.Invoke(new MethodInvoker(UpdateStatusBarSpecificMessage));
         }
 
         private void SetStatusBarSpecificMessageIcon(bool connected)
@@ -3282,7 +3282,7 @@ namespace Caltalix.Windows.UI
             this.Invoke(new MethodInvoker(UpdateStatusBarMessageIcon));
         }
 
-        private void UpdateStatusBarSpecifMessage()
+        private void UpdateStatusBarSpecificMessage()
         {
             sbSpecificMessage.Text = message;
         }
