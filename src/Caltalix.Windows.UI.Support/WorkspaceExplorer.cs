@@ -59,7 +59,7 @@ namespace Caltalix.Windows.UI.Support
 
         private ToolStripMenuItem collapseAllToolStripMenuItem;
 
-        private ContextMenuStrip tsmnuDisable;
+        private ContextMenuStrip cmnuWorkspaceExplorerNode;
 
         private ToolStripMenuItem newToolStripMenuItem;
 
@@ -226,7 +226,7 @@ namespace Caltalix.Windows.UI.Support
         private void SetTreeControlDefaultProperties(TreeControl value)
         {
             value.Dock = DockStyle.Fill;
-            value.ContextMenuNode = tsmnuDisable;           
+            value.ContextMenuNode = cmnuWorkspaceExplorerNode;           
             value.ContextMenuStrip = cmnuWorkspaceExplorerClient;
             value.Indicators = Indicators.SmartPlusMinus;
             value.Tooltips = false;
@@ -340,11 +340,11 @@ namespace Caltalix.Windows.UI.Support
                 case DataNode.NodeType.Node:
                     if (screenEnable)
                     {
-                        image = this.imgImages.Images[0]; //chart icon
+                        image = this.imgImages.Images[DataScreenIcon];
                     }
                     else
                     {
-                        image = this.imgImages.Images[1]; //chart disabled icon
+                        image = this.imgImages.Images[DataDisabledScreenIcon];
                     }
                     break;
             }
@@ -910,11 +910,9 @@ namespace Caltalix.Windows.UI.Support
 
             DataNode.NodeType nodeType;
             WorkspaceExplorerInfo currentNodeInfo;
-            Node currentNode;
 
-            foreach (Node n in projects.Nodes)
+            foreach (Node currentNode in projects.Nodes)
             {
-                currentNode = (Node)n;
                 currentNodeInfo = (WorkspaceExplorerInfo)currentNode.Tag;
                 nodeType = currentNodeInfo.NodeType;
                 
@@ -1160,11 +1158,11 @@ namespace Caltalix.Windows.UI.Support
             this.cmnuWorkspaceExplorerClient.Items[0].Enabled = enabled;
 
             // context menu
-            this.tsmnuDisable.Items[0].Enabled = enabled;
-            this.tsmnuDisable.Items[2].Enabled = enabled;
-            this.tsmnuDisable.Items[3].Enabled = enabled;
-            this.tsmnuDisable.Items[6].Enabled = enabled;
-            this.tsmnuDisable.Items[7].Enabled = enabled;
+            this.cmnuWorkspaceExplorerNode.Items[0].Enabled = enabled;
+            this.cmnuWorkspaceExplorerNode.Items[2].Enabled = enabled;
+            this.cmnuWorkspaceExplorerNode.Items[3].Enabled = enabled;
+            this.cmnuWorkspaceExplorerNode.Items[6].Enabled = enabled;
+            this.cmnuWorkspaceExplorerNode.Items[7].Enabled = enabled;
         }
 
         /// <summary>
@@ -1458,7 +1456,7 @@ namespace Caltalix.Windows.UI.Support
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             this.expandAllToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.collapseAllToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.tsmnuDisable = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.cmnuWorkspaceExplorerNode = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.newToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.tsmnuAddDataScreen = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
@@ -1472,7 +1470,7 @@ namespace Caltalix.Windows.UI.Support
             this.tsmnuDelete = new System.Windows.Forms.ToolStripMenuItem();
             this.tsmnuRename = new System.Windows.Forms.ToolStripMenuItem();
             this.cmnuWorkspaceExplorerClient.SuspendLayout();
-            this.tsmnuDisable.SuspendLayout();
+            this.cmnuWorkspaceExplorerNode.SuspendLayout();
             this.SuspendLayout();
             // 
             // imgImages
@@ -1518,9 +1516,9 @@ namespace Caltalix.Windows.UI.Support
             this.collapseAllToolStripMenuItem.Text = "Collapse All";
             this.collapseAllToolStripMenuItem.Click += new System.EventHandler(this.tsmnuCollapseAll_Click);
             // 
-            // tsmnuDisable
+            // cmnuWorkspaceExplorerNode
             // 
-            this.tsmnuDisable.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.cmnuWorkspaceExplorerNode.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.newToolStripMenuItem,
             this.toolStripSeparator3,
             this.tsmnuExport,
@@ -1529,9 +1527,9 @@ namespace Caltalix.Windows.UI.Support
             this.disableToolStripMenuItem,
             this.tsmnuDelete,
             this.tsmnuRename});
-            this.tsmnuDisable.Name = "cmnuWorkspaceNode";
-            this.tsmnuDisable.Size = new System.Drawing.Size(125, 148);
-            this.tsmnuDisable.Opening += new System.ComponentModel.CancelEventHandler(this.cmnuWorkspaceExplorerNode_Opening);
+            this.cmnuWorkspaceExplorerNode.Name = "cmnuWorkspaceExplorerNode";
+            this.cmnuWorkspaceExplorerNode.Size = new System.Drawing.Size(125, 148);
+            this.cmnuWorkspaceExplorerNode.Opening += new System.ComponentModel.CancelEventHandler(this.cmnuWorkspaceExplorerNode_Opening);
             // 
             // newToolStripMenuItem
             // 
@@ -1619,7 +1617,7 @@ namespace Caltalix.Windows.UI.Support
             // 
             this.Name = "WorkspaceExplorer";
             this.cmnuWorkspaceExplorerClient.ResumeLayout(false);
-            this.tsmnuDisable.ResumeLayout(false);
+            this.cmnuWorkspaceExplorerNode.ResumeLayout(false);
             this.ResumeLayout(false);
 
         }
