@@ -47,7 +47,7 @@ namespace Caltalix.Windows.UI.Support.Options
         public CommOptions()
         {
             InitializeComponent();
-            Location = new Point(Caltalix.Windows.UCProbe.SharedData.Global.PanelXLocation, Caltalix.Windows.UCProbe.SharedData.Global.PanelYLocation);
+            Location = new Point(Global.PanelXLocation, Global.PanelYLocation);
             Size = new Size(DefaultWidth, DefaultHeight);
             
             // Populate Comm Ports
@@ -518,11 +518,11 @@ namespace Caltalix.Windows.UI.Support.Options
         
         public bool UpdateSettings()
         {
-            bool isVerified = VerifyJLinkSettings()
-                            || VerifyTCPSettings()
-                            || VerifyUpdateSettings()
-                            || VerifyUSBSettings();
-            if (!isVerified)
+            bool verifyFailure = VerifyJLinkSettings()
+                               || VerifyTCPSettings()
+                               || VerifyUpdateSettings()
+                               || VerifyUSBSettings();
+            if (!verifyFailure)
             {
                 Settings.Instance.CommSettings.CurrentCommType = GetCommType();
                 Settings.Instance.CommSettings.CurrentRS232Settings.BaudRate = cbBaudRate.SelectedItem as string;
@@ -547,7 +547,7 @@ namespace Caltalix.Windows.UI.Support.Options
                 
                 this.mainWindowReference.SetStatusBarCommMessage(Settings.Instance.CommSettings.GetCommSettings());
             }
-            return isVerified;
+            return verifyFailure;
         }
         
         public void DisableProtocolsForDemo()

@@ -80,7 +80,6 @@ namespace Caltalix.Windows.UI.Support
             Node root = options.Nodes[0];
 
             String key = root.Key as String;
-            String panel = key.Substring(0, key.IndexOf('-'));
 
             commOptions.SetNodePanel(key);
             Controls.Add(commOptions);
@@ -100,7 +99,7 @@ namespace Caltalix.Windows.UI.Support
         private void SetOptionsTreeControl()
         {
             options.BorderStyle = TreeBorderStyle.None;
-            options.Indicators = (Indicators)2;
+            options.Indicators = Indicators.SmartPlusMinus;
             options.AutoEdit = false;
 
             options.Location = new Point(OptionsLeftPos, OptionsTopPos);
@@ -198,7 +197,7 @@ namespace Caltalix.Windows.UI.Support
         {
             if (UpdateSettings())
             {
-                Caltalix.Windows.UCProbe.SharedData.Settings.Instance.Save();
+                Settings.Instance.Save();
             }
         }
 
