@@ -1,6 +1,6 @@
 namespace Caltalix.Windows.UCProbe.SharedData.Communication
 {
-    public enum CommType { RS232, JLINK, TCP, USB, HEW, Serial = RS232, Debugger = JLINK, Ethernet = TCP }
+    public enum CommType { RS232, JLINK, TCP, USB, HEW }
 
     public enum UnitType { BYTES, SYMBOLS }
 

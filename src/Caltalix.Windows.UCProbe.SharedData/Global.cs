@@ -5,9 +5,9 @@ namespace Caltalix.Windows.UCProbe.SharedData
     /// </summary>
     public static class Global
     {
-        public enum WindowState { Edit, Run, Editing = Edit, Running = Run, Execute = Run }
+        public enum WindowState { Edit, Run }
 
-        public enum Component { NonComponent, Workbook, Instrument, Graph, UserWorkbook = Workbook, CircularGauge = Instrument, Chart = Graph }
+        public enum Component { NonComponent, Workbook, Instrument, Graph }
 
         // Location of an options page in the Options dialog (right of its tree)
         public const int PanelXLocation = 180;

@@ -1213,7 +1213,7 @@ namespace Caltalix.Windows.UI.Support
 
             SetRefToMainWindow(ref mainWindowRef);
 
-            currentState                    = Global.WindowState.Editing;
+            currentState                    = Global.WindowState.Edit;
             AllowDrop                       = true;
             AutoScroll                      = true;
             needsRelinking                  = false;
@@ -1301,7 +1301,7 @@ namespace Caltalix.Windows.UI.Support
 
         private void MdiWindow_Closing(object sender, DockControlClosingEventArgs e)
         {
-            if (currentState == Global.WindowState.Running)
+            if (currentState == Global.WindowState.Run)
             {
                 EnableRunningSymbols(false);
             }
@@ -1310,7 +1310,7 @@ namespace Caltalix.Windows.UI.Support
 
         private void MdiWindow_MouseDown(object sender, MouseEventArgs e)
         {
-            if (e.Button == MouseButtons.Left && currentState == Global.WindowState.Editing)
+            if (e.Button == MouseButtons.Left && currentState == Global.WindowState.Edit)
             {
                 mouseDown   = true;
                 XDown       = e.X;  
@@ -1392,7 +1392,7 @@ namespace Caltalix.Windows.UI.Support
 
         private void MdiWindow_MouseMove(object sender, MouseEventArgs e)
         {
-            if (mouseDown && (currentState == Global.WindowState.Editing))
+            if (mouseDown && (currentState == Global.WindowState.Edit))
             {
                 if (mouseMoving)
                     RubberRectangle(XDown, YDown, oldX, oldY);
@@ -1421,7 +1421,7 @@ namespace Caltalix.Windows.UI.Support
 
 		private void MdiWindow_DragDrop(object sender, DragEventArgs e)
 		{
-            if (currentState == Global.WindowState.Editing)
+            if (currentState == Global.WindowState.Edit)
 			{
 				MainWindow.ButtonItemInfo buttonItemInfo = new MainWindow.ButtonItemInfo();
 				buttonItemInfo = e.Data.GetData(buttonItemInfo.GetType()) as MainWindow.ButtonItemInfo;
@@ -1697,7 +1697,7 @@ namespace Caltalix.Windows.UI.Support
             IComponent selectedComponent = sender as IComponent;
             
             SetMouseDownState(selectedComponent, e);
-            if ((e.Clicks == 1) && (e.Button == MouseButtons.Left) && (currentState == Global.WindowState.Editing))
+            if ((e.Clicks == 1) && (e.Button == MouseButtons.Left) && (currentState == Global.WindowState.Edit))
             {
                 LoadProperties(selectedComponent);
                 SetMouseDownFocusedComponent(selectedComponent);
@@ -1713,7 +1713,7 @@ namespace Caltalix.Windows.UI.Support
         {
             IComponent selectedComponent = sender as IComponent;
 
-            if ((currentState == Global.WindowState.Editing) && (e.Button == MouseButtons.Left) && (1 == e.Clicks) && canDrag)
+            if ((currentState == Global.WindowState.Edit) && (e.Button == MouseButtons.Left) && (1 == e.Clicks) && canDrag)
             {
                 if (copy)
                 {
@@ -1867,7 +1867,7 @@ namespace Caltalix.Windows.UI.Support
         /// </summary>
         public void Run()
         {
-            currentState        = Global.WindowState.Running;
+            currentState        = Global.WindowState.Run;
             AllowClose          = true;
 			StartUpdate();
             
@@ -1881,7 +1881,7 @@ namespace Caltalix.Windows.UI.Support
         /// </summary>
         public void Stop()
         {
-            currentState        = Global.WindowState.Editing;
+            currentState        = Global.WindowState.Edit;
             tmrUpdateTimer.Enabled = false;
             cmnuOptions.Visible = false;
             AllowClose          = true;
@@ -2404,7 +2404,7 @@ namespace Caltalix.Windows.UI.Support
 
 		private void cmnuOptions_Opening(object sender, CancelEventArgs e)
 		{
-			if (currentState == Global.WindowState.Running)
+			if (currentState == Global.WindowState.Run)
 			{
                 cmnuOptions.Visible     = true;
                 cmnuOptions.Items[EnableSymbolsIx].Enabled  = true;

@@ -869,7 +869,7 @@ namespace Caltalix.Windows.UI.Support
                     dropDownItem.Text = WorkspaceExplorer.DisableSymbols;
                     mainWindowRef.EnableCommandSet(selectedNode.Key as string, true);
                     workspaceExplorerInfo.ScreenEnable = true;
-                    if (mainWindowRef.GetCurrentState() == Global.WindowState.Execute)
+                    if (mainWindowRef.GetCurrentState() == Global.WindowState.Run)
                     {                        
                         mainWindowRef.EnableRunningSymbols(selectedNode.Key as string, true);
                         selectedNode.Image = (Bitmap)localRes.GetObject("Execute");
@@ -885,7 +885,7 @@ namespace Caltalix.Windows.UI.Support
                     dropDownItem.Text = WorkspaceExplorer.EnableSymbols;
                     mainWindowRef.EnableCommandSet(selectedNode.Key as string, false);
                     workspaceExplorerInfo.ScreenEnable = false;                    
-                    if (mainWindowRef.GetCurrentState() == Global.WindowState.Execute)
+                    if (mainWindowRef.GetCurrentState() == Global.WindowState.Run)
                     {
                         mainWindowRef.EnableRunningSymbols(selectedNode.Key as string, false);
                     }
@@ -1381,7 +1381,7 @@ namespace Caltalix.Windows.UI.Support
             {
                 workspaceExplorerInfo = node.Tag as WorkspaceExplorerInfo;
                 workspaceExplorerInfo.ScreenEnable = mainWindowRef.AreSymbolsEnabled(node.Key as string);
-                if (state == Global.WindowState.Execute)
+                if (state == Global.WindowState.Run)
                 {
                     if (workspaceExplorerInfo.ScreenEnable)
                     {

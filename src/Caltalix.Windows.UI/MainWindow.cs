@@ -496,15 +496,15 @@ namespace Caltalix.Windows.UI
             {
                 switch (Caltalix.Windows.UCProbe.SharedData.Settings.Instance.CommSettings.CurrentCommType)
                 {
-                    case Caltalix.Windows.UCProbe.SharedData.Communication.CommType.Debugger:
+                    case Caltalix.Windows.UCProbe.SharedData.Communication.CommType.JLINK:
                         tempCommTarget = new Caltalix.Windows.Communication.JLinkTarget();
                         break;
 
-                    case Caltalix.Windows.UCProbe.SharedData.Communication.CommType.Serial:
+                    case Caltalix.Windows.UCProbe.SharedData.Communication.CommType.RS232:
                         tempCommTarget = new Caltalix.Windows.Communication.SerialTarget();
                         break;
 
-                    case Caltalix.Windows.UCProbe.SharedData.Communication.CommType.Ethernet:
+                    case Caltalix.Windows.UCProbe.SharedData.Communication.CommType.TCP:
                         tempCommTarget = new Caltalix.Windows.Communication.TCPTarget();
                         break;
                     case Caltalix.Windows.UCProbe.SharedData.Communication.CommType.USB:
@@ -1059,21 +1059,21 @@ namespace Caltalix.Windows.UI
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Tank1Filename;
             rbbTank1.Tag            = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Tank2Filename;
             rbbTank2.Tag            = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Tank3Filename;
             biInfo.IconBitmap       = new Bitmap(imgToolbarIcons.Images[2]);
             rbbTank3.Tag            = biInfo;
@@ -1081,343 +1081,343 @@ namespace Caltalix.Windows.UI
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Level1Filename;
             rbbLevel1.Tag       = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Level2Filename;
             rbbLevel2.Tag       = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Level3Filename;
             rbbLevel3.Tag       = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Level4Filename;
             rbbLevel4.Tag       = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Level5Filename;
             rbbLevel5.Tag       = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Level6Filename;
             rbbLevel6.Tag       = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Level7Filename;
             rbbLevel7.Tag       = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Led1Filename;
             rbbLed1.Tag             = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Led2Filename;
             rbbLed2.Tag             = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Led3Filename;
             rbbLed3.Tag             = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Led4Filename;
             rbbLed4.Tag             = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Led5Filename;
             rbbLed5.Tag             = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Led6Filename;
             rbbLed6.Tag             = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Led7Filename;
             rbbLed7.Tag             = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.NumericControl1Filename;
             rbbNumeric1.Tag            = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.NumericControl2Filename;
             rbbNumeric2.Tag            = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.NumericControl3Filename;
             rbbNumeric3.Tag            = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.NumericControl4Filename;
             rbbNumeric4.Tag            = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.NumericControl5Filename;
             rbbNumeric5.Tag            = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Slider1Filename;
             rbbSlider1.Tag          = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Slider2Filename;
             rbbSlider2.Tag          = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Slider3Filename;
             rbbSlider3.Tag          = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Slider4Filename;
             rbbSlider4.Tag          = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Slider5Filename;
             rbbSlider5.Tag          = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Switch1Filename;
             rbbSwitch1.Tag            = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Switch2Filename;
             rbbSwitch2.Tag            = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Switch3Filename;
             rbbSwitch3.Tag            = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Switch4Filename;
             rbbSwitch4.Tag            = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Switch5Filename;
             rbbSwitch5.Tag            = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Switch6Filename;
             rbbSwitch6.Tag            = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Dial1Filename;
             rbbDial1.Tag          = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Dial2Filename;
             rbbDial2.Tag          = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Dial3Filename;
             rbbDial3.Tag          = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Dial4Filename;
             rbbDial4.Tag          = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Dial5Filename;
             rbbDial5.Tag        = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Dial6Filename;
             rbbDial6.Tag        = biInfo;
 
             biInfo = new ButtonItemInfo();
             biInfo.Toggable = true;
             biInfo.Name = string.Empty;
-            biInfo.ComponentType = Caltalix.Windows.UCProbe.SharedData.Global.Component.Chart;
+            biInfo.ComponentType = Caltalix.Windows.UCProbe.SharedData.Global.Component.Graph;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.ChartAreaFilename;
             rbbAreaChart.Tag = biInfo;
 
             biInfo = new ButtonItemInfo();
             biInfo.Toggable = true;
             biInfo.Name = string.Empty;
-            biInfo.ComponentType = Caltalix.Windows.UCProbe.SharedData.Global.Component.Chart;
+            biInfo.ComponentType = Caltalix.Windows.UCProbe.SharedData.Global.Component.Graph;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.ChartLineFilename;
             rbbLineChart.Tag = biInfo;
 
             biInfo = new ButtonItemInfo();
             biInfo.Toggable = true;
             biInfo.Name = string.Empty;
-            biInfo.ComponentType = Caltalix.Windows.UCProbe.SharedData.Global.Component.Chart;
+            biInfo.ComponentType = Caltalix.Windows.UCProbe.SharedData.Global.Component.Graph;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.ChartBarFilename;
             rbbBarChart.Tag = biInfo;
 
             biInfo = new ButtonItemInfo();
             biInfo.Toggable = true;
             biInfo.Name = string.Empty;
-            biInfo.ComponentType = Caltalix.Windows.UCProbe.SharedData.Global.Component.Chart;
+            biInfo.ComponentType = Caltalix.Windows.UCProbe.SharedData.Global.Component.Graph;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.ChartTankFilename;
             rbbTankChart.Tag = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.UserWorkbook;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Workbook;
             biInfo.TemplateFilename = string.Empty;
             rbbWorkbook.Tag          = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Bitmap1Filename;
             rbbBitmap.Tag           = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Compass1Filename;
             rbbCompass.Tag          = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Label1Filename;
             rbbLabel.Tag            = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.ArtificialHorizonFilename;
             rbbArtificialHorizon.Tag = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Meter1Filename;
             rbbMeter1.Tag            = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Meter2Filename;
             rbbMeter2.Tag            = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Meter3Filename;
             rbbMeter3.Tag          = biInfo;
 
             biInfo                  = new ButtonItemInfo();
             biInfo.Toggable         = true;
             biInfo.Name             = string.Empty;
-            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.CircularGauge;
+            biInfo.ComponentType    = Caltalix.Windows.UCProbe.SharedData.Global.Component.Instrument;
             biInfo.TemplateFilename = Caltalix.Windows.UCProbe.SharedData.Global.Meter4Filename;
             rbbMeter4.Tag            = biInfo;
         } // SetButtonItemsTags()
