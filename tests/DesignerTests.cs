@@ -34,7 +34,7 @@ namespace Caltalix.Tests
                     ((PropertyGrid)form.Controls.OfType<PropertyGrid>().Single()).SelectedGridItem.Parent.GridItems["Maximum"].PropertyDescriptor.SetValue(((PerpetuumSoft.Instrumentation.Windows.Forms.Design.DesignerForm)form).Instrument, 250.0);
                     form.AcceptButton.PerformClick();
                 };
-                Ui.Call(designer, "linkLabel1_Click", null, EventArgs.Empty);
+                Ui.Call(designer, "lnkRunDesigner_Click", null, EventArgs.Empty);
                 Assert.Equal(250, widget.Instrument.Maximum);
 
                 string saved = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");

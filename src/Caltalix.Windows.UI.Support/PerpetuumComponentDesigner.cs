@@ -21,7 +21,7 @@ namespace Caltalix.Windows.UI.Support
         private System.Windows.Forms.Label lblSavingFilepath;
         private System.Windows.Forms.Button btnSavingFilepath;
         private System.Windows.Forms.Panel pnlControlBorder;
-        private System.Windows.Forms.LinkLabel linkLabel1;
+        private System.Windows.Forms.LinkLabel lnkRunDesigner;
         private System.Windows.Forms.SaveFileDialog saveFileDialog1;
         private System.ComponentModel.IContainer components = null;
 
@@ -51,7 +51,7 @@ namespace Caltalix.Windows.UI.Support
             }
         }
 
-        private void linkLabel1_Click(object sender, EventArgs e)
+        private void lnkRunDesigner_Click(object sender, EventArgs e)
         {
             if (mainControl != null && mainControl.Instrument != null)
             {
@@ -91,7 +91,7 @@ namespace Caltalix.Windows.UI.Support
             this.lblSavingFilepath = new System.Windows.Forms.Label();
             this.btnSavingFilepath = new System.Windows.Forms.Button();
             this.pnlControlBorder = new System.Windows.Forms.Panel();
-            this.linkLabel1 = new System.Windows.Forms.LinkLabel();
+            this.lnkRunDesigner = new System.Windows.Forms.LinkLabel();
             this.saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
             this.pnlControlBorder.SuspendLayout();
             this.SuspendLayout();
@@ -155,16 +155,16 @@ namespace Caltalix.Windows.UI.Support
             this.pnlControlBorder.Size = new System.Drawing.Size(208, 315);
             this.pnlControlBorder.TabIndex = 4;
             // 
-            // linkLabel1
+            // lnkRunDesigner
             // 
-            this.linkLabel1.AutoSize = true;
-            this.linkLabel1.Location = new System.Drawing.Point(83, 390);
-            this.linkLabel1.Name = "linkLabel1";
-            this.linkLabel1.Size = new System.Drawing.Size(72, 13);
-            this.linkLabel1.TabIndex = 5;
-            this.linkLabel1.TabStop = true;
-            this.linkLabel1.Text = "Run Designer";
-            this.linkLabel1.Click += new System.EventHandler(this.linkLabel1_Click);
+            this.lnkRunDesigner.AutoSize = true;
+            this.lnkRunDesigner.Location = new System.Drawing.Point(83, 390);
+            this.lnkRunDesigner.Name = "lnkRunDesigner";
+            this.lnkRunDesigner.Size = new System.Drawing.Size(72, 13);
+            this.lnkRunDesigner.TabIndex = 5;
+            this.lnkRunDesigner.TabStop = true;
+            this.lnkRunDesigner.Text = "Run Designer";
+            this.lnkRunDesigner.Click += new System.EventHandler(this.lnkRunDesigner_Click);
             // 
             // saveFileDialog1
             // 
@@ -175,7 +175,7 @@ namespace Caltalix.Windows.UI.Support
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(357, 429);
-            this.Controls.Add(this.linkLabel1);
+            this.Controls.Add(this.lnkRunDesigner);
             this.Controls.Add(this.pnlControlBorder);
             this.Controls.Add(this.btnSavingFilepath);
             this.Controls.Add(this.lblSavingFilepath);
