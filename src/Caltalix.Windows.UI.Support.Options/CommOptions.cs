@@ -104,6 +104,7 @@ namespace Caltalix.Windows.UI.Support.Options
             
             rawDevices = usbTarget.GetUsbDeviceInfo();
             
+            dgDevices.RowEnter -= new DataGridViewCellEventHandler(this.dgDevices_RowEnter);
             dgDevices.RowEnter += new DataGridViewCellEventHandler(this.dgDevices_RowEnter);
             
             this.PopulateGrid(rawDevices);
@@ -419,7 +420,7 @@ namespace Caltalix.Windows.UI.Support.Options
             try
             {
                 Int32 rPort = Convert.ToInt32(tbRemotePort.Text);
-                if (rPort < 0) throw new FormatException();
+                if ((rPort < 0) || (rPort > System.Net.IPEndPoint.MaxPort)) throw new FormatException();
             }
             catch
             {

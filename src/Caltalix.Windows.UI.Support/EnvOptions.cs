@@ -129,19 +129,22 @@ namespace Caltalix.Windows.UI.Support
         private void PopulateScreenOptions()
         {
             cbResolution.SelectedIndex           = GetResolutionIx();
+            if (cbResolution.SelectedIndex < 0)
+                cbResolution.Text                = Settings.Instance.EnvironmentSettings.ScreenOptions.XResolution.ToString() + "x" +
+                        Settings.Instance.EnvironmentSettings.ScreenOptions.YResolution.ToString();
             cpScreenColorPicker.Value            = Settings.Instance.EnvironmentSettings.ScreenOptions.PenColor;
             dsStylePicker.Value                  = Settings.Instance.EnvironmentSettings.ScreenOptions.DashStyle;
             cbShowBoundaries.Checked             = Settings.Instance.EnvironmentSettings.ScreenOptions.ShowBoundaries;
         }
 
         // Returns the index in 'cbResolution.SelectedIndex'
-        // that corresponds to the resolution settings
+        // that corresponds to the resolution settings, or -1 if none does
         // ------------------------
         private int GetResolutionIx()
         {
             int xRes = Settings.Instance.EnvironmentSettings.ScreenOptions.XResolution;
             int yRes = Settings.Instance.EnvironmentSettings.ScreenOptions.YResolution;
-            int resolutionIx = 0;
+            int resolutionIx = -1;
 
             if ((xRes == Global.Res1X) && (yRes == Global.Res1Y))
                 resolutionIx = 0;

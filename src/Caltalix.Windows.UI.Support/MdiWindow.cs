@@ -238,7 +238,9 @@ namespace Caltalix.Windows.UI.Support
                 startPoint = new Point(lastXResolution, 0);
                 endPoint   = new Point(lastXResolution, lastYResolution);
                 graphics.DrawLine(erasePen, startPoint, endPoint);
+                graphics.Dispose();
             }
+            erasePen.Dispose();
         }
 
 
@@ -668,6 +670,7 @@ namespace Caltalix.Windows.UI.Support
             }
 
             gridPen.Dispose();
+            graphics.Dispose();
         }
 
 		
@@ -1579,7 +1582,7 @@ namespace Caltalix.Windows.UI.Support
         {
             if (cursor != null)
             {
-                cursorGraphics.Dispose();
+                cursor.Dispose();
             }
 
             if (cursorGraphics != null)
@@ -1642,7 +1645,8 @@ namespace Caltalix.Windows.UI.Support
 
             cursorBitmap.MakeTransparent(BackColor);
             cursorIconHandle = cursorBitmap.GetHicon();
-            Cursor = new Cursor(cursorIconHandle);
+            cursor = new Cursor(cursorIconHandle);
+            Cursor = cursor;
             Cursor.Show();
         }
 
@@ -1841,6 +1845,8 @@ namespace Caltalix.Windows.UI.Support
                 startPoint      = new Point(0, Settings.Instance.EnvironmentSettings.ScreenOptions.YResolution);
                 endPoint        = new Point(Settings.Instance.EnvironmentSettings.ScreenOptions.XResolution, Settings.Instance.EnvironmentSettings.ScreenOptions.YResolution);
                 graphics.DrawLine(drawPen, startPoint, endPoint);
+                graphics.Dispose();
+                drawPen.Dispose();
             }
         }
 
@@ -1939,8 +1945,14 @@ namespace Caltalix.Windows.UI.Support
 			string tempFile;
 			serializableWindow.WindowFilepath = GetWindowFileFullpath(out tempFile);
 			newFileStream = new FileStream(serializableWindow.WindowFilepath, FileMode.Create, FileAccess.Write, FileShare.None);
-			formatter.Serialize(newFileStream, serializableWindow);
-			newFileStream.Close();
+			try
+			{
+				formatter.Serialize(newFileStream, serializableWindow);
+			}
+			finally
+			{
+				newFileStream.Close();
+			}
 			zipFile.IncludeFiles(serializableWindow.WindowFilepath);
 
 			return tempFile;
@@ -1960,10 +1972,17 @@ namespace Caltalix.Windows.UI.Support
             zipFile.ExtractToPath   = applicationPath;
             zipFile.Extract(dataScreenFilename);
 			openFileStream          = new FileStream(dataScreenFilepath, FileMode.Open, FileAccess.Read, FileShare.None);
-			SerializableMdiWindow serializableWindow	= (SerializableMdiWindow)formatter.Deserialize(openFileStream);
-			openFileStream.Close();
+			SerializableMdiWindow serializableWindow;
+			try
+			{
+				serializableWindow	= (SerializableMdiWindow)formatter.Deserialize(openFileStream);
+			}
+			finally
+			{
+				openFileStream.Close();
 
-			File.Delete(dataScreenFilepath);
+				File.Delete(dataScreenFilepath);
+			}
 
             return new MdiWindow(serializableWindow, generateNewGuid);
 		}

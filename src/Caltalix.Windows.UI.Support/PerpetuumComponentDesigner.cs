@@ -55,12 +55,13 @@ namespace Caltalix.Windows.UI.Support
         {
             if (mainControl != null && mainControl.Instrument != null)
             {
-                DesignerForm d = new DesignerForm();
-
-                d.Instrument = (Instrument)XSerializationManager.Clone(mainControl.Instrument);
-                if (d.ShowDialog() == DialogResult.OK)
+                using (DesignerForm d = new DesignerForm())
                 {
-                    mainControl.Instrument = d.Instrument;
+                    d.Instrument = (Instrument)XSerializationManager.Clone(mainControl.Instrument);
+                    if (d.ShowDialog() == DialogResult.OK)
+                    {
+                        mainControl.Instrument = d.Instrument;
+                    }
                 }
             }
         }

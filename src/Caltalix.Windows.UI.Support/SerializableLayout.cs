@@ -154,8 +154,14 @@ namespace Caltalix.Windows.UI.Support
             string mainContentFile = Directory.GetParent(filepath).FullName + System.IO.Path.DirectorySeparatorChar + ZipFileMainContent;
 
             stream = new FileStream(mainContentFile, FileMode.Create, FileAccess.Write, FileShare.None);
-            formatter.Serialize(stream, this);
-            stream.Close();
+            try
+            {
+                formatter.Serialize(stream, this);
+            }
+            finally
+            {
+                stream.Close();
+            }
 
             return mainContentFile;
         }
@@ -174,10 +180,15 @@ namespace Caltalix.Windows.UI.Support
             zipFile.ExtractToPath = currentLayoutFilepath;
             zipFile.Extract(SerializableLayout.ZipFileMainContent);
             stream = System.IO.File.OpenRead(currentLayoutFilepath+ SerializableLayout.ZipFileMainContent);
-            resultObject = formatter.Deserialize(stream) as SerializableLayout;
-            
-            stream.Close();
-            System.IO.File.Delete(currentLayoutFilepath+ SerializableLayout.ZipFileMainContent);
+            try
+            {
+                resultObject = formatter.Deserialize(stream) as SerializableLayout;
+            }
+            finally
+            {
+                stream.Close();
+                System.IO.File.Delete(currentLayoutFilepath+ SerializableLayout.ZipFileMainContent);
+            }
             return resultObject;
         }
 

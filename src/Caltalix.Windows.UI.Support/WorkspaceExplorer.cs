@@ -1292,12 +1292,12 @@ namespace Caltalix.Windows.UI.Support
                     newMdiWindow = MdiWindow.LoadFromFile(newZipFile, workspaceExplorerInfo.ScreenFilename, false);
                     nodeKey = selectedNode.Key as string;
                     newZipFile.Reset();
+                    workspaceExplorerInfo.LoadFromFile = false;
                 }
                 catch
                 {
                     newMdiWindow = null;
                 }
-                workspaceExplorerInfo.LoadFromFile = false;
             }
 
             return newMdiWindow;

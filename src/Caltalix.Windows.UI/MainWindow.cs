@@ -444,9 +444,10 @@ namespace Caltalix.Windows.UI
             {
                 simulationProcess = Process.Start(procInfo);
             }
-            catch
+            catch (Exception exception)
             {
-                // don't do anything else a file not found exception was displayed
+                // display the file not found exception, don't do anything else
+                ExceptionPolicy.HandleException(exception, "Notify User");
             }
         }
         #endregion
@@ -917,7 +918,7 @@ namespace Caltalix.Windows.UI
                 {
                     this.Cursor = Cursors.WaitCursor;
 
-                    layoutExtension = cmdLine.Substring(cmdLine.Length - MainWindow.LayoutFileExtension.Length, LayoutFileExtension.Length);
+                    layoutExtension = cmdLine.Substring(Math.Max(cmdLine.Length - MainWindow.LayoutFileExtension.Length, 0));
                     if (layoutExtension.Equals(MainWindow.LayoutFileExtension) == true)
                     {
                         LoadLayout(cmdLine);
@@ -1039,8 +1040,7 @@ namespace Caltalix.Windows.UI
 
         private void applicationMenu1_Exit(object sender, EventArgs e)
         {
-            CloseForm();
-            this.Close();
+            this.Close();                                                       // MainWindow_FormClosed calls CloseForm
         }
 
         #endregion
@@ -2008,6 +2008,10 @@ namespace Caltalix.Windows.UI
                                 break;
                             }
                         }
+                        if (firstControlToSetFocusOn != null)
+                        {
+                            break;
+                        }
                     }
                 }
             }
@@ -2830,8 +2834,10 @@ namespace Caltalix.Windows.UI
                 ImportDataScreensLayout(newLayout, zipFile);                            // load after new layout
                 zipFile.Reset();                                                        // xml files now loaded into memory, safe to reset zip object
             }
-            catch
+            catch (Exception exception)
             {
+                zipFile.Reset();
+                MessageBox.Show(exception.Message, "Error importing layout", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
         #endregion
